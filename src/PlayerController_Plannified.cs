@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.AI;
+using System.Collections.Generic;
+using UnityEngine.SceneManagement;
+
+public class PlayerController_Plannified : PlayerController
+{
+    float timeForCheck = 0.5f;
+    float timer = 0;
+    int index = 0;
+    public List<Transform> listPosToGo = new List<Transform>();
+
+    protected override void FixedUpdate()
+    {
+        base.FixedUpdate();
+
+        // Waypoints in listPosToGo are visited in order. The 0.5 s timer, reset on each advance,
+        // stops the index from moving on twice for the same arrival.
+        agent.destination = listPosToGo[index].position;
+        timer += Time.deltaTime;
+        if(timer > timeForCheck & agent.remainingDistance < 0.01f)
+        {
+            index += 1;
+            timer = 0;
+        }
+    }
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+
+/// <summary>
+/// Builds the same chain as Rope: each link hinges on the previous one, and the weight hangs from
+/// the last.
+/// </summary>
+public class RopeT : MonoBehaviour
+{
+
+    public Rigidbody2D hook;
+
+    public GameObject linkPrefab;
+
+    public Weight weigth;
+
+    public int links = 7;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+
+        GenerateRope();
+
+    }
+
+    /// <summary>
+    /// links must be at least 1, or ConnectRopeEnd is never called and the weight stays unattached.
+    /// </summary>
+    void GenerateRope()
+    {
+        /* We're going to need a reference both to the previous rigidbody AND to the next link's gameobject. At first, the previous rigidbody is the hook's rigidbody */
+        Rigidbody2D previousRB = hook;
+
+        for (int i = 0; i < links; i++)
+        {
+            /* Instantiate our link prefab as a child of this gameobject */
+            GameObject link = Instantiate(linkPrefab, transform);
+
+            /* Get a reference to its HingeJoint2D */
+            HingeJoint2D joint = link.GetComponent<HingeJoint2D>();
+
+            /* Set its connected body to the previous in chain */
+            joint.connectedBody = previousRB;
+
+            /* If this is not the last one yet, update previousRB */
+            if (i < links - 1)
+            {
+                previousRB = link.GetComponent<Rigidbody2D>();
+            }
+            else
+            {
+                /* Otherwise we're done, we can create the weight */
+                weigth.ConnectRopeEnd(link.GetComponent<Rigidbody2D>());
+            }
+        }
+    }
+
+}
