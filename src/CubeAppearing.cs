@@ -18,7 +18,7 @@ public class CubeAppearing : LightObject
     void Update()
     {
         // Shows the child only while lit with a priority above 0.
-        if (this.currentLightState == LightState.LIGHTED && this.currentPriority > 0)
+        if (this.currentLightState == LightObjectState.LIGHTED && this.currentPriority > 0)
         {
             firstChild.SetActive(true);
         }

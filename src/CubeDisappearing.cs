@@ -17,7 +17,7 @@ public class CubeDisappearing : LightObject
     {
 
         // Hides the child under any light, regardless of priority.
-        if (this.currentLightState == LightState.LIGHTED)
+        if (this.currentLightState == LightObjectState.LIGHTED)
         {
             firstChild.SetActive(false);
         }

@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts from a fresh engine with its own data folder, and fails on a script exception.</summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "navi-tests-" + Guid.NewGuid());
+
+    protected GameTest()
+    {
+        Host.Reset();
+        Host.DataPath(dataPath);
+    }
+
+    protected string SavePath => Path.Combine(dataPath, "naviSave.dat");
+
+    protected static T Make<T>(string name, Transform parent = null) where T : Component
+    {
+        var go = new GameObject(name);
+        if (parent) go.transform.SetParent(parent);
+        return go.AddComponent<T>();
+    }
+
+    public void Dispose()
+    {
+        if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
+        Assert.DoesNotContain(Host.Log, line => line != null && line.StartsWith("Exception"));
+    }
+}
