@@ -45,6 +45,7 @@ public static class StartScene
 
         var camera = Make("Main Camera");
         camera.tag = "MainCamera";
+        camera.transform.position = new Vector3(0, 10, 0);
         camera.AddComponent<Camera>();
         camera.AddComponent<PostProcessingBehaviour>();
         camera.AddComponent<HDControl>();
@@ -103,7 +104,7 @@ public static class StartScene
         return Host.Prefab(tile);
     }
 
-    static void BuildEndLevel()
+    public static void BuildEndLevel()
     {
         var canvas = Make("Canvas");
         canvas.AddComponent<Canvas>();

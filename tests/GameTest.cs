@@ -15,6 +15,7 @@ public abstract class GameTest : IDisposable
     {
         Host.Reset();
         Host.DataPath(dataPath);
+        Host.Layer(8, "BasicInteraction");
     }
 
     protected string SavePath => Path.Combine(dataPath, "naviSave.dat");

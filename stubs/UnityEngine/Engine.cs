@@ -42,23 +42,16 @@ namespace UnityEngine
 
     public static class Resources
     {
-        static readonly string[] audio = { ".wav", ".ogg", ".mp3" };
-        /// <summary>The asset at Resources/path next to the game (any extension), named after the file.</summary>
+        /// <summary>The sound at Resources/path next to the game (any extension), named after the file.</summary>
         public static Object Load(string path)
         {
             string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
             string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
             if (file == null) return null;
-            Object asset = audio.Contains(Path.GetExtension(file).ToLowerInvariant()) ? new AudioClip() : new TextAsset(File.ReadAllText(file));
+            Object asset = new AudioClip();
             asset.name = Path.GetFileNameWithoutExtension(file);
             return asset;
         }
-    }
-
-    public class TextAsset : Object
-    {
-        public TextAsset(string text) { this.text = text; }
-        public string text { get; }
     }
 
     public static class JsonUtility
@@ -130,7 +123,6 @@ namespace UnityEngine
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
         public bool useGravity { get; set; } = true;
-        public bool isKinematic { get; set; }
         public Vector3 position => transform.position;
     }
 
@@ -189,7 +181,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Collider collider { get; internal set; }
-        public Transform transform => gameObject.transform;
     }
 
     public static class Physics
@@ -240,7 +231,7 @@ namespace UnityEngine
         internal static void Simulate(float dt)
         {
             foreach (var body in Object.FindObjectsOfType<Rigidbody>())
-                if (!body.isKinematic) body.transform.position += body.velocity * dt;
+                body.transform.position += body.velocity * dt;
             foreach (var agent in Object.FindObjectsOfType<AI.NavMeshAgent>())
                 if (agent.enabled) agent.Move(dt);
 
@@ -332,7 +323,9 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => active;
         public static void LoadScene(int index) => LoadSceneAsync(index);
         public static void LoadScene(int index, LoadSceneMode mode) => LoadSceneAsync(index);
-        public static void LoadScene(string name) => LoadSceneAsync(buildList.FindIndex(s => s.name == name));
+        // By name, or by the path of a scene asset ending in that name.
+        public static void LoadScene(string name) =>
+            LoadSceneAsync(buildList.FindIndex(s => s.name == name || name.EndsWith("/" + s.name + ".unity")));
         // The switch happens at the end of the frame, once activation is allowed.
         public static AsyncOperation LoadSceneAsync(int index)
         {

@@ -33,7 +33,6 @@ namespace UnityEngine
         internal static List<string> drawn = new List<string>();
         internal static string click;
         public static Color backgroundColor { get; set; } = Color.white;
-        public static GUISkin skin { get; set; }
     }
 
     public static class GUILayout
@@ -47,11 +46,12 @@ namespace UnityEngine
         public static void BeginHorizontal(params GUILayoutOption[] o) { }
         public static void EndHorizontal() { }
         public static void Label(string text, params GUILayoutOption[] o) => GUI.drawn.Add(text);
-        public static void Label(string text, GUIStyle style, params GUILayoutOption[] o) => GUI.drawn.Add(text);
+        // A styled item is recorded with its text colour.
+        public static void Label(string text, GUIStyle style, params GUILayoutOption[] o) => GUI.drawn.Add(text + " " + style.normal.textColor);
         /// <summary>True once for the button the host clicked, in the pass after the click.</summary>
         public static bool Button(string text, GUIStyle style, params GUILayoutOption[] o)
         {
-            GUI.drawn.Add("[" + text + "]");
+            GUI.drawn.Add("[" + text + "] " + style.normal.textColor);
             if (GUI.click != text) return false;
             GUI.click = null;
             return true;
