@@ -41,6 +41,8 @@ public class GUIScript : MonoBehaviour {
     {
 
         //Affichage de la couleur actuelle
+        // Read again each pass, since unlocking a colour rebuilds the list.
+        possiblePlayerColor = playerColorControl.getColors();
         if (possiblePlayerColor.Count > 1)
         {
 

@@ -32,8 +32,8 @@ public class PlayerLightColorControl : MonoBehaviour
     }
 
     /// <summary>
-    /// The list order is white, cyan, magenta, yellow, and this order is the scroll cycle. It is
-    /// rebuilt after addColor so new colours join the cycle.
+    /// The list order is white, cyan, magenta, yellow, and this order is the scroll cycle. addColor
+    /// rebuilds it before reading the new colour's index, so new colours join the cycle.
     /// </summary>
     void initialised()
     {
@@ -218,6 +218,7 @@ public class PlayerLightColorControl : MonoBehaviour
         if (boolLight == 0)
         {
             cyanCapable = true;
+            initialised();
             foreach (Light lite in gameObject.GetComponentsInChildren<Light>())
             {
                 lite.color = Color.cyan;
@@ -228,6 +229,7 @@ public class PlayerLightColorControl : MonoBehaviour
         else if (boolLight == 1)
         {
             yellowCapable = true;
+            initialised();
             foreach (Light lite in gameObject.GetComponentsInChildren<Light>())
             {
                 lite.color = Color.yellow;
@@ -239,6 +241,7 @@ public class PlayerLightColorControl : MonoBehaviour
         else if (boolLight == 2)
         {
             magentaCapable = true;
+            initialised();
             foreach (Light lite in gameObject.GetComponentsInChildren<Light>())
             {
                 lite.color = Color.magenta;
@@ -250,8 +253,6 @@ public class PlayerLightColorControl : MonoBehaviour
         {
             Debug.Log("Add Wrong Color");
         }
-
-        initialised();
     }
 
 }

@@ -105,7 +105,7 @@ public class CinematicTests : GameTest
         Assert.False(cutscene.changer.myLight.activeSelf);
         Assert.True(decor.material.color.a < 1);
         Assert.True(cones[0].explode);
-        Assert.NotEmpty(Object.FindObjectsOfType<Transform>().Where(t => t.name == "Piece(Clone)"));
+        Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == "Piece(Clone)");
         Host.Step(95);
         Assert.False(cones[0].explode);
         Assert.True(cutscene.cam.GetComponent<CameraShaker2>().shake);

@@ -53,14 +53,16 @@ public static class Scenes
         cone.AddComponent<Light>();
         var control = cone.AddComponent<PlayerLightControl>();
         control.tete = head;
-        control.layermaskRayhit = ~0;
+        control.layermaskRayhit = 1;
         var beam = Child("Beam", cone, new Vector3(0, 0, 2.5f));
+        beam.layer = 2;
         var beamShape = beam.AddComponent<BoxCollider>();
         beamShape.size = new Vector3(1, 1, 5);
         beamShape.isTrigger = true;
         beam.AddComponent<LightCollider>();
 
         var aura = Child("PlayerLightAura", player);
+        aura.layer = 2;
         aura.AddComponent<Light>();
         aura.AddComponent<SphereCollider>().isTrigger = true;
         return controller;

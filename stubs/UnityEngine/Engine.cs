@@ -241,7 +241,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < live.Count; j++)
                 {
                     Collider a = live[i], b = live[j];
-                    if (a.gameObject == b.gameObject || (Body(a) == null && Body(b) == null) || !a.bounds.Intersects(b.bounds)) continue;
+                    // Colliders of one body never meet, and one side needs a body.
+                    if (a.gameObject == b.gameObject || Body(a) == Body(b) || !a.bounds.Intersects(b.bounds)) continue;
                     var pair = (a, b);
                     now.Add(pair);
                     bool trigger = a.isTrigger || b.isTrigger;
