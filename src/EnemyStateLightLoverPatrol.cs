@@ -12,9 +12,8 @@ public class EnemyStateLightLoverPatrol : AbstractEnnemi
     {
         if (priority >= lightTreshold)
         {
-            // The tag compared here is "playerGroup", which differs in case from "PlayerGroup"
-            // used elsewhere; string comparison is case-sensitive.
-            if (emetor.tag == "playerGroup")
+            // The player's own beam is tagged PlayerGroup: the enemy then chases the player.
+            if (emetor.tag == "PlayerGroup")
             {
                 currentState.ToChasePlayerState();
             }

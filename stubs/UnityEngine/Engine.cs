@@ -208,8 +208,9 @@ namespace UnityEngine
         {
             foreach (Collider c in Live().ToList())
             {
-                if ((mask & (1 << c.gameObject.layer)) == 0) continue;
                 Bounds b = c.bounds;
+                // As in Unity, a ray does not hit a collider it starts inside.
+                if ((mask & (1 << c.gameObject.layer)) == 0 || b.ClosestPoint(ray.origin) == ray.origin) continue;
                 float near = 0, far = max;
                 bool miss = false;
                 for (int i = 0; i < 3 && !miss; i++)
