@@ -86,6 +86,7 @@ public class AnimationDragon : LightObject
 
     protected override void  FixedUpdate()
     {
+        base.FixedUpdate();
         goToRandomCol();
 
         GetComponent<Renderer>().material.SetColor("_EmissionColor", 30 * realColor);

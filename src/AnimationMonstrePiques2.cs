@@ -12,10 +12,15 @@ public class AnimationMonstrePiques2 : MonoBehaviour
 
     public float angularSpeedCroissance = 1.15f;
 
+    private void Start()
+    {
+        // Index 0 is this object itself, which the loop below skips.
+        trs = GetComponentsInChildren<Transform>();
+    }
+
     private void FixedUpdate()
     {
         float isInCircle = -1;
-        // Nothing here fills trs, so without it being set the component stays idle.
         if (trs == null)
             return;
         for (int i = 1; i < trs.Length; i++)

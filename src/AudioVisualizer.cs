@@ -68,14 +68,11 @@ public class AudioVisualizer : MonoBehaviour
                 {
                     scale = maxAmp + Mathf.Log(scale - maxAmp);
                 }
-                else
-                {
 
-                    // Stretches along Z only. Adding globalScale keeps a silent bin at its base
-                    // size.
-                    cubeVisualiseArray[bla].transform.localScale = Vector3.forward * scale + globalScale;
+                // Stretches along Z only. Adding globalScale keeps a silent bin at its base
+                // size.
+                cubeVisualiseArray[bla].transform.localScale = Vector3.forward * scale + globalScale;
 
-                }
             }
 
 

@@ -151,7 +151,7 @@ public class BossTests : GameTest
         ring.directionHelper2 = Scenes.Child("Helper2", emitter, new Vector3(0, 0, 2)).transform;
 
         Host.Step(30);
-        Assert.Equal(1, rock.GetComponent<AudioSource>().played.Count);
+        Assert.Single(rock.GetComponent<AudioSource>().played);
         Assert.True(rock.GetComponent<Renderer>().material.GetFloat("Vector1_AB8FDCC3") > 0.05f);
         Assert.True(dissolve.animationLaunched);
         Assert.True(cube.GetComponent<Renderer>().material.GetFloat("Vector1_9739FF31") > 0);

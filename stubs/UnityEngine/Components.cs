@@ -1,8 +1,10 @@
 // Stand-in for the Unity engine (not Unity's code): rendering, audio, animation, particles, video,
 // 2D joints and post-processing components as plain data holders; nothing is drawn or played.
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 
 namespace UnityEngine
 {
@@ -106,15 +108,38 @@ namespace UnityEngine
 
     public static class ScreenCapture
     {
-        // There is no renderer: the file is a blank image of the screen's size.
+        // There is no renderer: the file is a blank (black) PNG of the screen's size.
         public static void CaptureScreenshot(string filename, int superSize)
         {
             int w = Screen.width * Math.Max(1, superSize), h = Screen.height * Math.Max(1, superSize);
-            using var f = new BinaryWriter(File.Create(filename));
-            f.Write(new byte[] { 0x42, 0x4D }); f.Write(54 + w * h * 4); f.Write(0); f.Write(54);
-            f.Write(40); f.Write(w); f.Write(h); f.Write((short)1); f.Write((short)32); f.Write(0); f.Write(w * h * 4);
-            f.Write(0); f.Write(0); f.Write(0); f.Write(0);
-            f.Write(new byte[w * h * 4]);
+            var header = new byte[13];
+            BinaryPrimitives.WriteInt32BigEndian(header, w);
+            BinaryPrimitives.WriteInt32BigEndian(header.AsSpan(4), h);
+            header[8] = 8; header[9] = 2;
+            var pixels = new MemoryStream();
+            using (var z = new ZLibStream(pixels, CompressionLevel.Fastest, true))
+                for (int y = 0; y < h; y++) z.Write(new byte[1 + 3 * w]);
+            using var file = File.Create(filename);
+            file.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+            Chunk(file, "IHDR", header);
+            Chunk(file, "IDAT", pixels.ToArray());
+            Chunk(file, "IEND", new byte[0]);
+        }
+
+        static void Chunk(Stream file, string type, byte[] data)
+        {
+            var bytes = new byte[data.Length + 12];
+            BinaryPrimitives.WriteInt32BigEndian(bytes, data.Length);
+            for (int i = 0; i < 4; i++) bytes[4 + i] = (byte)type[i];
+            data.CopyTo(bytes, 8);
+            uint crc = 0xFFFFFFFF;
+            for (int i = 4; i < bytes.Length - 4; i++)
+            {
+                crc ^= bytes[i];
+                for (int k = 0; k < 8; k++) crc = (crc >> 1) ^ (0xEDB88320 & (uint)-(int)(crc & 1));
+            }
+            BinaryPrimitives.WriteUInt32BigEndian(bytes.AsSpan(bytes.Length - 4), ~crc);
+            file.Write(bytes);
         }
     }
 

@@ -201,7 +201,8 @@ namespace UnityEngine
         }
 
         public Vector3 localPosition { get => lp; set => lp = value; }
-        public Quaternion localRotation { get => lr; set => lr = value; }
+        // Stored normalized, as Unity does: a zero quaternion such as new Quaternion() is no turn.
+        public Quaternion localRotation { get => lr; set => lr = Quaternion.Normalize(value); }
         public Vector3 localScale { get => ls; set => ls = value; }
         public Vector3 lossyScale => up_ == null ? ls : Vector3.Scale(up_.lossyScale, ls);
 
@@ -213,7 +214,7 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get => up_ == null ? lr : up_.rotation * lr;
-            set => lr = up_ == null ? value : Quaternion.Inverse(up_.rotation) * value;
+            set => localRotation = up_ == null ? value : Quaternion.Inverse(up_.rotation) * value;
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 forward => rotation * Vector3.forward;
