@@ -150,7 +150,19 @@ public class BossTests : GameTest
         ring.directionHelper1 = Scenes.Child("Helper1", emitter, new Vector3(2, 0, 0)).transform;
         ring.directionHelper2 = Scenes.Child("Helper2", emitter, new Vector3(0, 0, 2)).transform;
 
-        Host.Step(30);
+        var lightWave = new GameObject("LightWave");
+        lightWave.transform.position = new Vector3(-20, 0, 0);
+        var waveGenerator = lightWave.AddComponent<WaveGenerator>();
+        (waveGenerator.waveSpeed, waveGenerator.waveThickness, waveGenerator.waveColor) = (25, 2, WaveGenerator.WaveColor.MAGENTA);
+        var block = new GameObject("Block");
+        block.transform.position = new Vector3(-25, 0, 0);
+        block.AddComponent<MeshRenderer>();
+        block.AddComponent<BlocEmissionControl>();
+
+        Host.Step();
+        Host.Key(KeyCode.E, true);
+        Host.Step(29);
+        Assert.Equal(Color.magenta, block.GetComponent<Renderer>().material.GetColor("_EmissionColor"));
         Assert.Single(rock.GetComponent<AudioSource>().played);
         Assert.True(rock.GetComponent<Renderer>().material.GetFloat("Vector1_AB8FDCC3") > 0.05f);
         Assert.True(dissolve.animationLaunched);

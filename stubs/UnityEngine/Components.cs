@@ -18,7 +18,7 @@ namespace UnityEngine
     {
         internal Dictionary<string, object> values = new Dictionary<string, object>();
         internal HashSet<string> keywords = new HashSet<string>();
-        public Shader shader { get; set; }
+        internal Shader shader;
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source)
         {
@@ -37,7 +37,6 @@ namespace UnityEngine
         public void SetTextureOffset(string key, Vector2 v) => values[key + "_ST"] = v;
         public Vector2 GetTextureOffset(string key) => Get<Vector2>(key + "_ST");
         public void EnableKeyword(string k) => keywords.Add(k);
-        public bool IsKeywordEnabled(string k) => keywords.Contains(k);
     }
 
     public class Renderer : Component
@@ -45,7 +44,6 @@ namespace UnityEngine
         Material instance;
         Renderer instanceOwner;
         public bool enabled { get; set; } = true;
-        public Material sharedMaterial { get; set; }
         /// <summary>This renderer's own copy of its material, made on first use.</summary>
         public Material material
         {
@@ -53,7 +51,7 @@ namespace UnityEngine
             {
                 if (instanceOwner != this)
                 {
-                    instance = (instance ?? sharedMaterial) is Material m ? new Material(m) : new Material((Shader)null);
+                    instance = instance is Material m ? new Material(m) : new Material((Shader)null);
                     instanceOwner = this;
                 }
                 return instance;
@@ -177,11 +175,10 @@ namespace UnityEngine
         internal List<Particle> particles = new List<Particle>();
         internal float rate = 10;
         internal Color startColor = Color.white;
-        public bool isPlaying { get; private set; } = true;
         public EmissionModule emission => new EmissionModule { system = this };
         public MainModule main => new MainModule { system = this };
-        public void Play() => isPlaying = true;
-        public void Pause() => isPlaying = false;
+        public void Play() { }
+        public void Pause() { }
         public int GetParticles(Particle[] into)
         {
             int n = Math.Min(into.Length, particles.Count);

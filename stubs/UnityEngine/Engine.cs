@@ -16,9 +16,8 @@ namespace UnityEngine
         internal static bool inFixed;
         public static float timeScale { get; set; } = 1;
         public static float time { get; internal set; }
-        public static int frameCount { get; internal set; }
+        internal static int frameCount;
         public static float deltaTime => inFixed ? fixedDelta : frameDelta * timeScale;
-        public static float fixedDeltaTime => fixedDelta;
     }
 
     public static class Debug
@@ -106,7 +105,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60;
+        internal float fieldOfView = 60;
         public static Camera main =>
             Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera");
         // A pinhole at the camera's pose: the vertical field of view spans the screen's height.
@@ -180,7 +179,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject { get; internal set; }
-        public Collider collider { get; internal set; }
     }
 
     public static class Physics
@@ -252,8 +250,8 @@ namespace UnityEngine
                         if (trigger) Both(a, b, "OnTriggerEnter");
                         else
                         {
-                            Tell(a.gameObject, "OnCollisionEnter", new Collision { gameObject = b.gameObject, collider = b });
-                            Tell(b.gameObject, "OnCollisionEnter", new Collision { gameObject = a.gameObject, collider = a });
+                            Tell(a.gameObject, "OnCollisionEnter", new Collision { gameObject = b.gameObject });
+                            Tell(b.gameObject, "OnCollisionEnter", new Collision { gameObject = a.gameObject });
                         }
                     }
                     else if (trigger) Both(a, b, "OnTriggerStay");
@@ -275,7 +273,6 @@ namespace UnityEngine
     public class AsyncOperation
     {
         public bool allowSceneActivation { get; set; } = true;
-        public bool isDone { get; internal set; }
         internal int scene;
     }
 }

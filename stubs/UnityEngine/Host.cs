@@ -171,7 +171,6 @@ namespace UnityEngine
             var entry = SceneManager.buildList[op.scene];
             SceneManager.active = new SceneManagement.Scene { name = entry.name, buildIndex = op.scene };
             Build(entry.build);
-            op.isDone = true;
         }
     }
 }

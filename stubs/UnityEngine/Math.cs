@@ -40,7 +40,7 @@ namespace UnityEngine
         public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
         public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-        public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+        internal static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
         {
@@ -185,7 +185,7 @@ namespace UnityEngine
             float m = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
             return m < 1e-8f ? identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
         }
-        public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
+        internal static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -241,8 +241,8 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
         public const float Infinity = float.PositiveInfinity;
-        public const float Deg2Rad = PI / 180;
-        public const float Rad2Deg = 180 / PI;
+        internal const float Deg2Rad = PI / 180;
+        internal const float Rad2Deg = 180 / PI;
         public static float Abs(float f) => Math.Abs(f);
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Cos(float f) => (float)Math.Cos(f);
@@ -255,7 +255,7 @@ namespace UnityEngine
         public static int Max(int a, int b) => a > b ? a : b;
         public static int FloorToInt(float f) => (int)Math.Floor(f);
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-        public static float Clamp01(float v) => Clamp(v, 0, 1);
+        internal static float Clamp01(float v) => Clamp(v, 0, 1);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
         public static bool Approximately(float a, float b) =>
             Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8);
@@ -309,7 +309,7 @@ namespace UnityEngine
     {
         public Vector3 point;
         public float distance;
-        public Collider collider;
+        internal Collider collider;
         public Transform transform => collider ? collider.transform : null;
     }
 
@@ -317,7 +317,6 @@ namespace UnityEngine
     {
         public int value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-        public static implicit operator int(LayerMask m) => m.value;
         internal static string[] names = new string[32];
         public static int NameToLayer(string name) => Array.IndexOf(names, name);
     }

@@ -135,7 +135,7 @@ namespace UnityEngine
         public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        internal T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             var list = new List<T>();
             Collect(transform, list, includeInactive);
@@ -184,7 +184,7 @@ namespace UnityEngine
         }
 
         public Transform parent { get => up_; set => SetParent(value); }
-        public Transform root => up_ == null ? this : up_.root;
+        internal Transform root => up_ == null ? this : up_.root;
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
 
@@ -202,9 +202,9 @@ namespace UnityEngine
 
         public Vector3 localPosition { get => lp; set => lp = value; }
         // Stored normalized, as Unity does: a zero quaternion such as new Quaternion() is no turn.
-        public Quaternion localRotation { get => lr; set => lr = Quaternion.Normalize(value); }
+        internal Quaternion localRotation { get => lr; set => lr = Quaternion.Normalize(value); }
         public Vector3 localScale { get => ls; set => ls = value; }
-        public Vector3 lossyScale => up_ == null ? ls : Vector3.Scale(up_.lossyScale, ls);
+        internal Vector3 lossyScale => up_ == null ? ls : Vector3.Scale(up_.lossyScale, ls);
 
         public Vector3 position
         {
@@ -221,8 +221,8 @@ namespace UnityEngine
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
 
-        public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
-        public Vector3 InverseTransformPoint(Vector3 p)
+        internal Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
+        internal Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 s = lossyScale, v = Quaternion.Inverse(rotation) * (p - position);
             return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
@@ -261,7 +261,7 @@ namespace UnityEngine
                 if (awoken && gameObject.activeInHierarchy) Engine.Send(this, value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled => on && gameObject.activeInHierarchy;
+        internal bool isActiveAndEnabled => on && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
