@@ -6,7 +6,6 @@ using Xunit;
 // J21: the boss fight.
 public class BossTests : GameTest
 {
-    PlayerController player;
     BossBehavior boss;
 
     void Arena(bool shelter = false, bool rock = false)

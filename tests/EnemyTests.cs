@@ -7,20 +7,6 @@ using Xunit;
 // J16 to J19: light-driven enemies, the cone sentinel, the older enemies and the laser sentinel.
 public class EnemyTests : GameTest
 {
-    PlayerController player;
-
-    void Level(System.Action build)
-    {
-        Scenes.Levels(2, i =>
-        {
-            if (i == 0) return;
-            player = Scenes.Player(Vector3.zero);
-            build();
-        });
-        Host.Start(1);
-        player = Object.FindObjectOfType<PlayerController>();
-    }
-
     static T Enemy<T>(Vector3 at, params Vector3[] points) where T : Component
     {
         var go = new GameObject("Enemy");
@@ -50,7 +36,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void ALightLoverPatrolsThenChasesThePlayersBeamBackToThePlayerAndKills()
     {
-        Level(() =>
+        PlayerLevel(() =>
         {
             player.GetComponentInChildren<LightCollider>().tag = "PlayerGroup";
             Enemy<EnemyStateLightLoverPatrol>(new Vector3(2, 0, -4), new Vector3(2, 0, -4), new Vector3(2, 0, -6)).whiteLover = true;
@@ -72,7 +58,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void PatrolWrapsToItsFirstPointAndASinglePointMeansStaying()
     {
-        Level(() =>
+        PlayerLevel(() =>
         {
             Enemy<EnemyStateLightFeared>(new Vector3(10, 0, 0), new Vector3(10, 0, 0), new Vector3(12, 0, 0)).precision = 0.1f;
             Enemy<EnemyStateLightFeared>(new Vector3(-10, 0, 0), new Vector3(-10, 0, 3)).name = "Lonely";
@@ -91,7 +77,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void FearedFreezesWhenLitAndAggressiveChasesOnlyAboveItsThreshold()
     {
-        Level(() =>
+        PlayerLevel(() =>
         {
             Enemy<EnemyStateLightFeared>(new Vector3(10, 0, 0), new Vector3(10, 0, 0), new Vector3(14, 0, 0)).name = "Feared";
             var aggressive = Enemy<EnemyStateLightAgressivePatrol>(new Vector3(-10, 0, 0), new Vector3(-10, 0, 0), new Vector3(-14, 0, 0));
@@ -119,7 +105,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void ALoverGoesToAnotherEmitterAndStaysThereAWhile()
     {
-        Level(() => Enemy<EnemyStateLightLoverPatrol>(new Vector3(10, 0, 0), new Vector3(10, 0, 0), new Vector3(10, 0, 10)));
+        PlayerLevel(() => Enemy<EnemyStateLightLoverPatrol>(new Vector3(10, 0, 0), new Vector3(10, 0, 0), new Vector3(10, 0, 10)));
         var enemy = Object.FindObjectOfType<EnemyStateLightLoverPatrol>();
         var lamp = global::Lamp.Beam(new Vector3(13, 0, 0), Color.yellow, 1, 6);
         Host.Step(150);
@@ -134,7 +120,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void SpikesAndToriAnimateWithTheEnemy()
     {
-        Level(() =>
+        PlayerLevel(() =>
         {
             var enemy = Enemy<EnemyStateLightLoverPatrol>(new Vector3(10, 0, 0), new Vector3(10, 0, 0), new Vector3(10, 0, 10));
             var spikes = Scenes.Child("Spikes", enemy.gameObject);
@@ -160,7 +146,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void TheConeOpensTurnsAndClosesWhenLitAfterItsSleep()
     {
-        Level(() =>
+        PlayerLevel(() =>
         {
             var cone = new GameObject("Cone");
             cone.transform.position = new Vector3(10, 0, 0);
@@ -202,7 +188,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void OlderLoverChasesTheBeamGoesHomeWhenItGoesOffAndTouchingItReloadsTheLevel()
     {
-        Level(() =>
+        PlayerLevel(() =>
         {
             player.GetComponent<PlayerLightColorControl>().cyanCapable = true;
             Enemy<EnemyLightLover>(new Vector3(4, 0, 0)).cyanLover = true;
@@ -228,7 +214,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void OlderPatrolsHoldOrChaseUnderALovedLight()
     {
-        Level(() =>
+        PlayerLevel(() =>
         {
             Enemy<EnemyOld>(new Vector3(-10, 0, 0), new Vector3(-10, 0, 0), new Vector3(-10, 0, 4));
             var feared = Enemy<EnemyLightFearedPatrol>(new Vector3(10, 0, 0), new Vector3(10, 0, 0), new Vector3(10, 0, 6));
@@ -264,7 +250,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void TheLaserSizesItsBeamTurnsToALightAndKills()
     {
-        Level(() =>
+        PlayerLevel(() =>
         {
             var floor = new GameObject("Floor").AddComponent<BoxCollider>();
             floor.size = new Vector3(20, 1, 20);

@@ -20,6 +20,21 @@ public abstract class GameTest : IDisposable
 
     protected string SavePath => Path.Combine(dataPath, "naviSave.dat");
 
+    protected PlayerController player;
+
+    /// <summary>Starts build scene 1: a level with the GameControl, the player and what build adds.</summary>
+    protected void PlayerLevel(Action build = null)
+    {
+        Scenes.Levels(2, i =>
+        {
+            if (i == 0) return;
+            player = Scenes.Player(Vector3.zero);
+            build?.Invoke();
+        });
+        Host.Start(1);
+        player = UnityEngine.Object.FindObjectOfType<PlayerController>();
+    }
+
     protected static T Make<T>(string name, Transform parent = null) where T : Component
     {
         var go = new GameObject(name);

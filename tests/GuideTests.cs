@@ -7,20 +7,11 @@ using Xunit;
 public class GuideTests : GameTest
 {
     static readonly Vector3 Offset = new Vector3(-10, 15, 6);
-    PlayerController player;
-
-    void Level(System.Action build)
+    void Level(System.Action build) => PlayerLevel(() =>
     {
-        Scenes.Levels(2, i =>
-        {
-            if (i == 0) return;
-            player = Scenes.Player(Vector3.zero);
-            new GameObject("Camera").AddComponent<CameraScript>();
-            build();
-        });
-        Host.Start(1);
-        player = Object.FindObjectOfType<PlayerController>();
-    }
+        new GameObject("Camera").AddComponent<CameraScript>();
+        build();
+    });
 
     static Vector3 Camera => GameObject.Find("Camera").transform.position;
 

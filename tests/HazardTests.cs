@@ -5,20 +5,6 @@ using Xunit;
 // J20: stalactites, rain, falling blocks and rocks.
 public class HazardTests : GameTest
 {
-    PlayerController player;
-
-    void Level(System.Action build)
-    {
-        Scenes.Levels(2, i =>
-        {
-            if (i == 0) return;
-            player = Scenes.Player(Vector3.zero);
-            build();
-        });
-        Host.Start(1);
-        player = Object.FindObjectOfType<PlayerController>();
-    }
-
     static StalactiteScript Stalactite(Vector3 at)
     {
         var go = new GameObject("Stalactite");
@@ -37,7 +23,7 @@ public class HazardTests : GameTest
     [Fact]
     public void AStalactiteFallsWhenThePlayerComesNearAndKills()
     {
-        Level(() => Stalactite(new Vector3(3, 4, 0)));
+        PlayerLevel(() => Stalactite(new Vector3(3, 4, 0)));
         var stalactite = Object.FindObjectOfType<StalactiteScript>();
         Host.Step(20);
         Assert.InRange(stalactite.transform.position.y, 3.4f, 4.6f);
@@ -54,7 +40,7 @@ public class HazardTests : GameTest
     [Fact]
     public void AStalactiteThatMissesRespawnsHiddenAndCannotBeTriggeredUntilShown()
     {
-        Level(() =>
+        PlayerLevel(() =>
         {
             var stalactite = Stalactite(new Vector3(10, 4, 0));
             (stalactite.alwaysRespawnAfterFalling, stalactite.respawnTimerIfAvailable) = (true, 2);

@@ -5,14 +5,11 @@ using Xunit;
 // J8 to J11: the player's movement, death and rebirth, light cone and colours.
 public class PlayerTests : GameTest
 {
-    PlayerController player;
     Rigidbody Body => player.GetComponent<Rigidbody>();
 
     void Level(System.Action build = null)
     {
-        Scenes.Levels(2, i => { if (i == 1) { player = Scenes.Player(Vector3.zero); build?.Invoke(); } });
-        Host.Start(1);
-        player = Object.FindObjectOfType<PlayerController>();
+        PlayerLevel(build);
         Host.Step();
     }
 
