@@ -213,9 +213,7 @@ namespace UnityEngine
                 bool miss = false;
                 for (int i = 0; i < 3 && !miss; i++)
                 {
-                    float o = i == 0 ? ray.origin.x : i == 1 ? ray.origin.y : ray.origin.z;
-                    float d = i == 0 ? ray.direction.x : i == 1 ? ray.direction.y : ray.direction.z;
-                    float lo = i == 0 ? b.min.x : i == 1 ? b.min.y : b.min.z, hi = i == 0 ? b.max.x : i == 1 ? b.max.y : b.max.z;
+                    float o = Axis(ray.origin, i), d = Axis(ray.direction, i), lo = Axis(b.min, i), hi = Axis(b.max, i);
                     if (Math.Abs(d) < 1e-9f) { miss = o < lo || o > hi; continue; }
                     float t1 = (lo - o) / d, t2 = (hi - o) / d;
                     near = Math.Max(near, Math.Min(t1, t2));
@@ -226,6 +224,8 @@ namespace UnityEngine
             }
         }
 
+        static float Axis(Vector3 v, int i) => i == 0 ? v.x : i == 1 ? v.y : v.z;
+
         // One fixed step: bodies and agents move, then overlapping pairs get their messages.
         internal static void Simulate(float dt)
         {
@@ -235,13 +235,15 @@ namespace UnityEngine
                 if (agent.enabled) agent.Move(dt);
 
             var live = Live().ToList();
+            var bodies = live.Select(c => c.GetComponentInParent<Rigidbody>()).ToList();
+            var bounds = live.Select(c => c.bounds).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < live.Count; i++)
                 for (int j = i + 1; j < live.Count; j++)
                 {
                     Collider a = live[i], b = live[j];
                     // Colliders of one body never meet, and one side needs a body.
-                    if (a.gameObject == b.gameObject || Body(a) == Body(b) || !a.bounds.Intersects(b.bounds)) continue;
+                    if (a.gameObject == b.gameObject || bodies[i] == bodies[j] || !bounds[i].Intersects(bounds[j])) continue;
                     var pair = (a, b);
                     now.Add(pair);
                     bool trigger = a.isTrigger || b.isTrigger;
@@ -261,7 +263,6 @@ namespace UnityEngine
             touching = now;
         }
 
-        static Rigidbody Body(Collider c) => c.GetComponentInParent<Rigidbody>();
         static void Both(Collider a, Collider b, string message) { Tell(a.gameObject, message, b); Tell(b.gameObject, message, a); }
         static void Tell(GameObject go, string message, object arg)
         {

@@ -4,7 +4,6 @@
 // it; game code never does.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine.SceneManagement;
 
@@ -19,7 +18,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var go in Engine.objects.ToList()) Engine.Kill(go);
-            Engine.objects.Clear(); Engine.pending.Clear(); Engine.toDestroy.Clear();
+            Engine.pending.Clear(); Engine.toDestroy.Clear();
             Engine.coroutines.Clear(); Engine.invokes.Clear(); Engine.defer = 0;
             SceneManager.buildList.Clear(); SceneManager.next = null;
             SceneManager.active = new SceneManagement.Scene { name = "", buildIndex = -1 };

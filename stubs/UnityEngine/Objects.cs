@@ -216,7 +216,6 @@ namespace UnityEngine
             get => up_ == null ? lr : up_.rotation * lr;
             set => localRotation = up_ == null ? value : Quaternion.Inverse(up_.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
