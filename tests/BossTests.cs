@@ -90,6 +90,19 @@ public class BossTests : GameTest
     }
 
     [Fact]
+    public void APlayerKilledInsideTheShelterStaysShelteredFromTheWaves()
+    {
+        Arena(true);
+        player.timeDeadStay = 100;
+        Host.Step();
+        player.YouAreDead("Cailloux");
+        Switch(0);
+        Switch(1);
+        Host.Step(100);
+        Assert.Equal(1, GameControl.control.currentLevel.deaths);
+    }
+
+    [Fact]
     public void TheLaserPhaseWarnsFiresAndRestsAndPhaseFourEndsTheFight()
     {
         Arena();

@@ -72,7 +72,10 @@ public class WorldMapTests : GameTest
         var first = Object.FindObjectsOfType<CursorTrailDisappear>().Single();
         Assert.Equal(10f, Vector3.Distance(first.transform.position, camera.transform.position), 3);
         Host.Step(10);
-        Assert.True(first.GetComponent<Renderer>().material.color.a < 0.7f);
+        // Each trail fades from the prefab's alpha, not from the one before it.
+        Assert.Equal(Mathf.Pow(0.95f, 10), first.GetComponent<Renderer>().material.color.a, 3);
+        var second = Object.FindObjectsOfType<CursorTrailDisappear>().First(t => t != first);
+        Assert.Equal(Mathf.Pow(0.95f, 9), second.GetComponent<Renderer>().material.color.a, 3);
         Assert.True(first.transform.localScale.x < 0.7f);
         Host.Step(50);
         Assert.False(first);

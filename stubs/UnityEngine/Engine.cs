@@ -258,8 +258,9 @@ namespace UnityEngine
                     }
                     else if (trigger) Both(a, b, "OnTriggerStay");
                 }
+            // As in Unity, a collider switched off, deactivated or destroyed while touching sends no exit.
             foreach (var (a, b) in touching)
-                if (!now.Contains((a, b)) && (a.isTrigger || b.isTrigger) && a && b) Both(a, b, "OnTriggerExit");
+                if (!now.Contains((a, b)) && (a.isTrigger || b.isTrigger) && live.Contains(a) && live.Contains(b)) Both(a, b, "OnTriggerExit");
             touching = now;
         }
 

@@ -407,13 +407,13 @@ namespace UnityEngine
         }
 
         // Fields are copied; references into the copied tree point at the copy, lists and arrays
-        // become new ones.
+        // become new ones. A copied renderer makes its own material on first use.
         internal static void CopyFields(Component from, Component to, Dictionary<object, object> map)
         {
             for (Type t = from.GetType(); t != typeof(Object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.Name.Contains("<gameObject>") || f.Name == "awoken" || f.Name == "started") continue;
+                    if (f.Name.Contains("<gameObject>") || f.Name == "awoken" || f.Name == "started" || f.Name == "instanceOwner") continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
                 }
         }
