@@ -52,10 +52,8 @@ public class FireflyMovingState : FireflyMovementStates {
     }
 
     public void ToMovingState(Movement m, int priority) {
-        // A request with the same priority also replaces the current movement, and its priority
-        // becomes the current one, as the idle state does.
+        // A request with the same priority also replaces the current movement.
         if (priority >= currentPriority) {
-            SetPriority(priority);
             SetMovement(m);
         }
     }

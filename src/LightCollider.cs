@@ -24,6 +24,18 @@ public class LightCollider : MonoBehaviour
     }
 
     /// <summary>
+    /// The beam stopped touching an object: its LightInteractions are nighted.
+    /// </summary>
+    private void OnTriggerExit(Collider other)
+    {
+        foreach (LightInteraction interaction in other.gameObject.GetComponents<LightInteraction>())
+        {
+            interaction.Nighted(this.GetComponentInParent<Light>().color, this.gameObject);
+            lighted.Remove(interaction);
+        }
+    }
+
+    /// <summary>
     /// The beam went off or changed colour: what it lighted is nighted.
     /// </summary>
     public void LaunchNight()

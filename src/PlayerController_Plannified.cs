@@ -14,11 +14,12 @@ public class PlayerController_Plannified : PlayerController
     {
         base.FixedUpdate();
 
-        // Waypoints in listPosToGo are visited in order. The 0.5 s timer, reset on each advance,
-        // stops the index from moving on twice for the same arrival.
+        // Waypoints in listPosToGo are visited in order; the walker stays at the last one. The
+        // 0.5 s timer, reset on each advance, stops the index from moving on twice for the same
+        // arrival.
         agent.destination = listPosToGo[index].position;
         timer += Time.deltaTime;
-        if(timer > timeForCheck & agent.remainingDistance < 0.01f)
+        if(timer > timeForCheck & agent.remainingDistance < 0.01f & index < listPosToGo.Count - 1)
         {
             index += 1;
             timer = 0;

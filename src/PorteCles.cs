@@ -46,8 +46,9 @@ public class PorteCles : LightObject
     override protected void Lighted(Color color, GameObject emetor, int priority)
     {
         if(keys != null){
-            // Fireflies are spawned only after rateTime has passed and none are active.
-            if (timer > rateTime && !lucioIsCreated)
+            // Fireflies are spawned only after rateTime has passed, none are active and a symbol
+            // is still unlit.
+            if (timer > rateTime && !lucioIsCreated && keys.Count > 0)
             {
                 foreach (var key in keys)
                 {

@@ -123,7 +123,7 @@ public class BlockTests : GameTest
     }
 
     [Fact]
-    public void ThePlayersBeamMeltsACubeUntilTheLightGoesOff()
+    public void ThePlayersBeamMeltsACubeUntilItIsSweptOff()
     {
         Scenes.Levels(2, i =>
         {
@@ -141,8 +141,10 @@ public class BlockTests : GameTest
         Assert.InRange(alpha, 0.7f, 0.8f);
         Assert.InRange(ice.transform.localScale.x, 0.7f, 0.8f);
 
+        // The beam stays on, turned away from the cube.
         Host.Axis("LightCone Joystick Vertical", 0);
-        Host.Step();
+        Host.Axis("LightCone Joystick Horizontal", -1);
+        Host.Step(2);
         alpha = ice.GetComponent<Renderer>().material.color.a;
         Host.Step(50);
         Assert.Equal(alpha, ice.GetComponent<Renderer>().material.color.a);

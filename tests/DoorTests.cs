@@ -44,13 +44,13 @@ public class DoorTests : GameTest
     public void LightingTheDoorSendsFirefliesToItsSymbolsAndLightingThemAllBreaksItOpen()
     {
         var door = Door();
-        var lamp = global::Lamp.Beam(Vector3.zero, Color.cyan).GetComponent<Collider>();
+        global::Lamp.Beam(Vector3.zero, Color.cyan);
         Host.Step(130);
         var fireflies = Object.FindObjectsOfType<AnimationDragonTargetPos>();
         Assert.Equal(2, fireflies.Length);
         Host.Step(200);
         Assert.All(fireflies, f => Assert.True(f.GetArrived()));
-        lamp.enabled = false;
+        // The door is still lit as its symbols are lit.
 
         door.lettresExternes[0].GetComponent<SymbolInteraction>().PlayerIsInteracting();
         Host.Step();

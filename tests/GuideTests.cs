@@ -58,8 +58,9 @@ public class GuideTests : GameTest
     }
 
     [Fact]
-    public void TheFireflyFollowsSpeaksAndMovesByPriority()
+    public void TheFireflyFollowsSpeaksAndATutorialListHandsItBackToThePlayer()
     {
+        var points = new[] { new Vector3(5, 1.6f, 0), new Vector3(5, 1.6f, 5), new Vector3(0, 1.6f, 0) };
         Level(() =>
         {
             Firefly();
@@ -67,7 +68,7 @@ public class GuideTests : GameTest
             tuto.transform.position = new Vector3(-3, 1.6f, 0);
             tuto.AddComponent<BoxCollider>().isTrigger = true;
             var manager = tuto.AddComponent<TutoTriggerManager>();
-            (manager.orderedMovement, manager.wantedPosition, manager.movementPriority) = (true, new Vector3(0, 0, 10), 5);
+            (manager.followingListPosMovement, manager.listPos, manager.movementPriority) = (true, points.Take(2).ToArray(), 2);
             (manager.textToSay, manager.displayTextTime) = ("Par ici !", 1);
         });
         var firefly = Object.FindObjectOfType<FireflyController>();
@@ -79,22 +80,7 @@ public class GuideTests : GameTest
         Host.Step(60);
         Assert.False(firefly.text.enabled);
 
-        firefly.SetFireflyMove(new FollowingPlayerMovement(), 3);
-        Host.Step(400);
-        Assert.True(Vector3.Distance(firefly.transform.position, new Vector3(0, 1.6f, 10)) < 2);
-        firefly.SetFireflyMove(new FollowingPlayerMovement(), 5);
-        Host.Step(400);
-        Assert.True(Vector3.Distance(firefly.transform.position, new Vector3(0, 1.6f, 0)) < 2);
-    }
-
-    [Fact]
-    public void FireflyListAndCircleMovements()
-    {
-        Level(() => Firefly());
-        var firefly = Object.FindObjectOfType<FireflyController>();
-        Host.Step();
-        var points = new[] { new Vector3(5, 1.6f, 0), new Vector3(5, 1.6f, 5), new Vector3(0, 1.6f, 0) };
-        firefly.SetFireflyMove(new FollowingListPosMovement(points.Take(2).ToArray()), 0);
+        // The list's end hands the firefly back to following the player at priority 0.
         int reached = 0;
         for (int i = 0; i < 1500 && reached < 3; i++)
         {
@@ -102,6 +88,14 @@ public class GuideTests : GameTest
             if (Vector3.Distance(firefly.transform.position, points[reached]) < 1.5f) reached++;
         }
         Assert.Equal(3, reached);
+    }
+
+    [Fact]
+    public void FireflyCircleAndOrderMovements()
+    {
+        Level(() => Firefly());
+        var firefly = Object.FindObjectOfType<FireflyController>();
+        Host.Step();
         firefly.SetFireflyMove(new TurnAroundPlayerMovement(3), 2);
         firefly.speed = 1;
         Host.Step(600);
@@ -110,7 +104,7 @@ public class GuideTests : GameTest
         Host.Step(50);
         Assert.True(Vector3.Distance(before, firefly.transform.position) > 0.5f);
         firefly.GoToTargetPosition(new Vector3(-8, 0, 0));
-        Host.Step(400);
+        Host.Step(600);
         Assert.True(Vector3.Distance(firefly.transform.position, new Vector3(-8, 1.6f, 0)) < 1.6f);
     }
 

@@ -73,6 +73,8 @@ public class PlayerTests : GameTest
         Assert.Equal(new Vector3(2, 0, 0), walkerBody.position);
         Host.Step(26);
         Assert.Equal(new Vector3(2, 0, 2), walkerBody.position);
+        Host.Step(100);
+        Assert.Equal(new Vector3(0, 0, 2), walkerBody.position);
     }
 
     [Fact]
