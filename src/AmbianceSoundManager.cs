@@ -50,6 +50,8 @@ public class AmbianceSoundManager : MonoBehaviour
 				{
 					firstAmbianceInFadeOut = true;
 					secondAmbianceInFadeIn = true;
+					firstAmbianceInFadeIn = false;
+					secondAmbianceInFadeOut = false;
 
 					firstAmbiancePlaying = false;
 					secondAmbiancePlaying = true;
@@ -60,6 +62,8 @@ public class AmbianceSoundManager : MonoBehaviour
 				{
 					secondAmbianceInFadeOut = true;
 					firstAmbianceInFadeIn = true;
+					secondAmbianceInFadeIn = false;
+					firstAmbianceInFadeOut = false;
 
 					secondAmbiancePlaying = false;
 					firstAmbiancePlaying = true;

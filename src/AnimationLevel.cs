@@ -105,8 +105,8 @@ public class AnimationLevel : MonoBehaviour
                 text.text = numLevel.ToString();
                 numLevel++;
                 triangleLevel newTriangleLevelComponent = newT.GetComponent<triangleLevel>();
-                // miror - 1 is -1 when miror is 0, because % keeps the sign in C#.
-                newTriangleLevelComponent.father = (miror - 1) % 3;
+                // The branch before miror, with miror 0 wrapping to 2.
+                newTriangleLevelComponent.father = (miror + 2) % 3;
                 newTriangleLevelComponent.direction = miror;
                 tri.nexts[miror] = newT.GetComponent<triangleLevel>();
                 numberTriangle++;
@@ -114,8 +114,7 @@ public class AnimationLevel : MonoBehaviour
             }
             else
             {
-                // Retries by recursion with no limit, so a map with no free spot never ends.
-                createNewTriangle();
+                // The next fixed step tries another spot, so a map with no free spot stays as it is.
             }
 
         }
@@ -173,6 +172,7 @@ public class AnimationLevel : MonoBehaviour
         this.numberTriangleReached = false;
         this.animationEnded = true;
         this.init = false;
+        this.lastAnimation = null;
         // All later triangles are children of the first, so they are destroyed with it.
         Destroy(firstTriangle);
     }

@@ -30,7 +30,7 @@ public class CameraChasingState: CameraState
     //preferez dans le même état de poursuite sauf pour un autre objet de base
     public void toChasingState(GameObject obj)
     {
-        Vector3 actualPos=camera.transform.position;
+        Vector3 actualPos=camera.transform.position-camera.cameraoffset;
         // The target on the shared chasing state changes even when a move comes first.
         camera.chasingState.setTarget(obj);
         //si on est proche assez de lui
@@ -60,7 +60,7 @@ public class CameraChasingState: CameraState
     //passer dans l'état de déplacement 
     public void toDisplaceState(Vector3 pos,CameraState nextState, float timeN)
     {
-        CameraDisplaceState next = new CameraDisplaceState(camera, camera.transform.position, pos, timeN, nextState);
+        CameraDisplaceState next = new CameraDisplaceState(camera, camera.transform.position-camera.cameraoffset, pos, timeN, nextState);
         camera.currentState = next;
     }
 

@@ -51,14 +51,14 @@ public class EnemyLaser : LightObject {
         // The ray starts 0.1 units along the beam so it does not hit the laser's own head; it
         // reaches at most maxLaserLength.
         if (Physics.Raycast(headPosition.position + 0.1f * headPosition.TransformDirection(Vector3.down), fwd, out hit, maxLaserLength, mask.value)) {
-            maxDistance = false;
             Debug.DrawLine(hit.point, hit.point + Vector3.up, Color.green, 1);
 
-            // Resizes only when the hit point moved more than 0.01 units, so a still target does
-            // not rewrite the collider every step.
-            if (Vector3.Distance(hit.point, lastHit.point) > 0.01f) {
+            // Resizes after a miss or when the hit point moved more than 0.01 units, so a still
+            // target does not rewrite the collider every step.
+            if (maxDistance || Vector3.Distance(hit.point, lastHit.point) > 0.01f) {
                 SetLaserLength(hit.distance);
             }
+            maxDistance = false;
 
             lastHit = hit;
         } else if (!maxDistance) {

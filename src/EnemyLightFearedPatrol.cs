@@ -55,7 +55,7 @@ public class EnemyLightFearedPatrol : Enemy, LightInteraction {
                 pos = (pos + 1) % maxPos;
             }
 
-        } else if (backOnPatrol && agent.transform.position == patrolPosition) {
+        } else if (backOnPatrol && (agent.transform.position - patrolPosition).sqrMagnitude < 1) {
             backOnPatrol = false;
             inPatrol = true;
         }
@@ -81,8 +81,8 @@ public class EnemyLightFearedPatrol : Enemy, LightInteraction {
     }
 
     public void Nighted(Color color, GameObject emetor) {
-        // This does not move the agent; it only lets patrol resume once the agent is at
-        // patrolPosition.
+        // This does not move the agent; it only lets patrol resume once the agent is within 1 unit
+        // of patrolPosition.
         backOnPatrol = true;
         posMem = false;
     }

@@ -51,7 +51,7 @@ public class EnemyLightLoverPatrol : Enemy, LightInteraction {
                 pos = (pos + 1) % maxPos;
             }
 
-        } else if (backOnPatrol && agent.transform.position == patrolPosition) {
+        } else if (backOnPatrol && (agent.transform.position - patrolPosition).sqrMagnitude < 1) {
             backOnPatrol = false;
             inPatrol = true;
         }

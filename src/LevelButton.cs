@@ -15,9 +15,10 @@ public class LevelButton : MonoBehaviour {
     }
 
 
-    public void Start()
+    public void Awake()
     {
-        // Listeners are cleared at Start so each Show call adds only its own click target.
+        // Listeners are cleared when the button first becomes active, before a Show call adds its
+        // click target.
         gameObject.SetActive(true);
         //On met à jour le script du bouton.
         gameObject.GetComponent<Button>().onClick.RemoveAllListeners();

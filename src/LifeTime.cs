@@ -22,6 +22,6 @@ public class LifeTime : MonoBehaviour
         // Scale falls linearly, so with lifeTime 15 the object is at half size after 7.5 seconds.
         this.gameObject.transform.localScale = (this.lifeTime/this.maxLife)*startScale;
         if (this.lifeTime < 0)
-            Destroy(this);
+            Destroy(gameObject);
     }
 }

@@ -36,12 +36,12 @@ public class PontInvisibleBlock : AppearanceAnimation {
         base.Nighted(color, emetor);
 
         // Blocks that stay visible in the dark keep the player safe and leave the obstacle as it
-        // is.
+        // is. The obstacle comes back only once no block of the bridge is lit.
         if (!isVisibleWhenNighted)
         {
             if (playerOnIt())
                 ExecuteEvents.Execute<IPlayerMessageTarget>(player, null, (x, y) => x.YouAreDead("Une chute mortelle dans un puit sans fond..."));
-            else
+            else if (!System.Array.Exists(bridgeController.GetComponentsInChildren<PontInvisibleBlock>(), block => block.appearanceRate > 0))
                 bridgeController.setObstacleState(true);
         }        
     }

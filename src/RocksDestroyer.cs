@@ -9,9 +9,7 @@ public class RocksDestroyer : MonoBehaviour
     {
         if (other.CompareTag("Obstacle"))
         {
-            // The argument is the Collider, so only that component gets destroyed and the
-            // GameObject stays.
-            Destroy(other);
+            Destroy(other.gameObject);
         }
     }
 }

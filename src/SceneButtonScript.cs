@@ -36,10 +36,9 @@ public class SceneButtonScript : MonoBehaviour {
         SceneManager.LoadScene(buttonName);
     }
 
-    void FixedUpdate()
+    void Update()
     {
-        // Called on fixed steps, so key presses between steps can be missed; each press moves the
-        // button 350 units.
+        // Each press moves the button 350 units.
         if (Input.GetKeyDown(KeyCode.DownArrow))
         {
 

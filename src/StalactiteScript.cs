@@ -131,8 +131,9 @@ public class StalactiteScript : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        // A player whose animator already reports dead is ignored, so one death is not sent twice.
-        if (other.gameObject.tag == "PlayerGroup" && playerAnimator.GetBool("dead") == false)
+        // A player whose animator already reports dead is ignored, so one death is not sent twice,
+        // and a hidden stalactite kills no one.
+        if (other.gameObject.tag == "PlayerGroup" && playerAnimator.GetBool("dead") == false && meshRend.enabled)
         {
             ExecuteEvents.Execute<IPlayerMessageTarget>(
                     other.gameObject,

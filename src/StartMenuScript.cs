@@ -83,6 +83,9 @@ public class StartMenuScript : MonoBehaviour
                 if (i % 10 == 9)
                     GUILayout.EndHorizontal();
             }
+            // Closes the last row unless its last index ended in 9.
+            if ((SceneManager.sceneCountInBuildSettings - 2) % 10 != 9)
+                GUILayout.EndHorizontal();
 
 
             GUILayout.EndVertical();

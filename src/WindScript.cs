@@ -10,6 +10,7 @@ public class WindScript : MonoBehaviour {
     private float windForceScaledForPlayer;
     private bool underTheWind;
     private PlayerController playerController;
+    private static WindScript lastBlowing;
 
     private void Start()
     {
@@ -32,6 +33,7 @@ public class WindScript : MonoBehaviour {
     {
         if (underTheWind)
         {
+            lastBlowing = this;
             // Offset follows the wind's alignment with the player's facing: wind straight ahead at
             // force 10 gives +2 Horizontal, side wind gives 0.
             playerController.speedOffset.Horizontal = Mathf.Lerp(playerController.speedOffset.Horizontal,
@@ -41,10 +43,10 @@ public class WindScript : MonoBehaviour {
                 Vector3.Dot(transform.forward, playerController.transform.right) * windForceScaledForPlayer,
                 5 * Time.deltaTime);
         }
-        else
+        else if (lastBlowing == this)
         {
-            // Outside the wind the offsets ease to zero and snap to 0 below 0.1, since the lerp
-            // alone never reaches it exactly.
+            // Outside the wind the zone that blew last eases the offsets to zero and snaps them to
+            // 0 below 0.1, since the lerp alone never reaches it exactly.
             playerController.speedOffset.Horizontal = Mathf.Lerp(playerController.speedOffset.Horizontal, 0, 5 * Time.deltaTime);
             playerController.speedOffset.Vertical = Mathf.Lerp(playerController.speedOffset.Vertical, 0, 5 * Time.deltaTime);
 

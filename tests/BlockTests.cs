@@ -90,7 +90,14 @@ public class BlockTests : GameTest
         Assert.False(obstacle.enabled);
 
         Lamp(GameObject.Find("Lamp10"), false);
-        Host.Step(5);
+        // The other block is still lit, so the path stays open on every step.
+        bool blocked = false;
+        for (int i = 0; i < 5; i++)
+        {
+            Host.Step();
+            blocked |= obstacle.enabled;
+        }
+        Assert.False(blocked);
         Assert.False(player.IsDead());
 
         Lamp(GameObject.Find("Lamp0"), false);

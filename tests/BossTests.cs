@@ -179,8 +179,7 @@ public class BossTests : GameTest
         Assert.True(rock.GetComponent<Renderer>().material.GetFloat("Vector1_AB8FDCC3") > 0.05f);
         Assert.True(dissolve.animationLaunched);
         Assert.True(cube.GetComponent<Renderer>().material.GetFloat("Vector1_9739FF31") > 0);
-        Assert.Null(pebble.GetComponent<BoxCollider>());
-        Assert.NotNull(pebble);
+        Assert.False(pebble);
         Assert.InRange(shell.ExtSphere.radius, 0.4f, 0.6f);
         Assert.Equal(shell.ExtSphere.radius - 0.01f, shell.IntSphere.radius, 4);
         var velocities = Object.FindObjectsOfType<Rigidbody>().Where(b => b.name == "Light sphere(Clone)").Select(b => b.velocity).ToList();

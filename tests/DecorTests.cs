@@ -156,7 +156,7 @@ public class DecorTests : GameTest
         Assert.NotEqual(new Vector3(140, 0, 0), flower.transform.position);
         Assert.NotEqual(Vector3.one, life.transform.localScale);
         Host.Step(475);
-        Assert.False(life);
+        Assert.Null(GameObject.Find("Life"));
         Assert.Equal(Vector3.one, grow.transform.localScale);
         Assert.True(dragon.transform.position.x < 115);
     }

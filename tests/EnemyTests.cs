@@ -243,7 +243,7 @@ public class EnemyTests : GameTest
         var beam = GameObject.Find("Beam" + nameof(EnemyLightLoverPatrol)).GetComponentInChildren<LightCollider>();
         beam.GetComponent<Collider>().enabled = false;
         beam.LaunchNight();
-        Host.Step(100);
+        Host.Step(300);
         Assert.Equal(20f, patrol.transform.position.x, 1);
     }
 
@@ -279,6 +279,14 @@ public class EnemyTests : GameTest
         });
         var laser = Object.FindObjectOfType<EnemyLaser>();
         Host.Step(100);
+        Assert.Equal(2.9f, laser.GetComponents<CapsuleCollider>()[1].height, 2);
+        // The floor leaves the beam and comes back to the same spot: the beam is cut again.
+        var floor = GameObject.Find("Floor").transform;
+        floor.position += new Vector3(0, -50, 0);
+        Host.Step(2);
+        Assert.NotEqual(2.9f, laser.GetComponents<CapsuleCollider>()[1].height, 2);
+        floor.position -= new Vector3(0, -50, 0);
+        Host.Step(5);
         Assert.Equal(2.9f, laser.GetComponents<CapsuleCollider>()[1].height, 2);
         Assert.True(laser.transform.forward.z > 0.5f);
         Assert.Equal(laser.rotationOfStarHigh, laser.rotator.rotationSpeed);

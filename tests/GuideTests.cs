@@ -33,10 +33,17 @@ public class GuideTests : GameTest
         Assert.Equal(player.transform.position + Offset, Camera);
         Assert.Equal(player.transform.position, GameObject.Find("Plane").transform.position);
 
-        Host.Step(30);
-        Host.Axis("Vertical", 0);
+        // The move to the first viewpoint starts where the camera is: no frame jumps.
+        float largestMove = 0;
+        for (int i = 0; i < 70; i++)
+        {
+            Vector3 before = Camera;
+            Host.Step();
+            largestMove = Mathf.Max(largestMove, Vector3.Distance(before, Camera));
+            if (i == 29) Host.Axis("Vertical", 0);
+        }
         Assert.Null(GameObject.Find("Trigger"));
-        Host.Step(40);
+        Assert.True(largestMove < 1, "the camera jumped " + largestMove);
         Assert.Equal(new Vector3(0, 0, 20) + Offset, Camera);
         Host.Step(110);
         Assert.Equal(new Vector3(20, 0, 20) + Offset, Camera);

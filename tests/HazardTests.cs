@@ -48,8 +48,13 @@ public class HazardTests : GameTest
         var stalactite = Object.FindObjectOfType<StalactiteScript>();
         Host.Step();
         stalactite.DetectorTrigger();
-        Host.Step(80);
+        for (int i = 0; i < 80 && stalactite.GetComponent<Renderer>().enabled; i++) Host.Step();
         Assert.False(stalactite.GetComponent<Renderer>().enabled);
+        // Hidden, it glides back up through the player without killing.
+        player.transform.position = new Vector3(10, 0, 0);
+        Host.Step(5);
+        Assert.False(player.IsDead());
+        player.transform.position = Vector3.zero;
         stalactite.DetectorTrigger();
         Host.Step(60);
         Assert.True(stalactite.transform.position.y > 3);

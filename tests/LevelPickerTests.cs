@@ -16,6 +16,7 @@ public class LevelPickerTests : GameTest
         picker.StartButton_OnClick();
         Host.Step();
         Assert.Equal(new[] { "[X] " + Color.white, "[1] " + Color.white, "[2] " + Color.green, "[3] " + Color.gray }, Host.Drawn);
+        Assert.DoesNotContain(Host.Log, line => line.StartsWith("Error"));
 
         Host.ClickGui("3");
         Host.Step();
@@ -49,19 +50,33 @@ public class LevelPickerTests : GameTest
         label.transform.SetParent(sceneButton.transform);
         sceneButton.SetName("Assets/Scenes/Level 2.unity");
         Assert.Equal("Level 2", label.text);
+        // At half speed one frame in two runs no physics step; each arrow press still moves the list.
+        Time.timeScale = 0.5f;
+        for (int i = 0; i < 2; i++)
+        {
+            Host.Key(KeyCode.DownArrow, true);
+            Host.Step();
+            Host.Key(KeyCode.DownArrow, false);
+        }
+        Assert.Equal(700f, sceneButton.transform.position.y);
+        Time.timeScale = 1;
         sceneButton.onClick();
         Host.Step();
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
         Assert.Contains("Assets/Scenes/Level 2.unity", StartMenuScript.levelVisit);
 
         GameControl.control.CYAN = Color.cyan;
-        var levelButton = new GameObject("level1").AddComponent<LevelButton>();
-        levelButton.gameObject.AddComponent<Button>();
+        // The level button is inactive when the menu is built, and shown later.
+        var button = new GameObject("level1");
+        button.AddComponent<Button>();
         var text = new GameObject("Text").AddComponent<Text>();
-        text.transform.SetParent(levelButton.transform);
+        text.transform.SetParent(button.transform);
+        button.SetActive(false);
+        var levelButton = button.AddComponent<LevelButton>();
         Host.Step();
         levelButton.ShowAsKnown(3, 1);
         Assert.Equal(new Color(0, 1, 1, 0.5f), text.color);
+        Host.Step();
         Assert.True(Host.Click("level1"));
         Host.Step();
         Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);

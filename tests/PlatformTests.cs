@@ -80,6 +80,16 @@ public class PlatformTests : GameTest
         Assert.False(GameObject.Find("B").GetComponent<NavMeshObstacle>().enabled);
         Assert.Single(GameObject.Find("Platform").GetComponent<AudioSource>().played, c => c.name == "Platform_moving");
         Assert.True(ambiance[0].volume < 0.9f && ambiance[1].volume > 0.1f);
+
+        // Moving again before the fades end swaps them back to the end. The player boards beside
+        // the walls.
+        agent.transform.position = B + new Vector3(0, 0.5f, 1.2f);
+        Host.Step();
+        Host.Axis("Interact", 1);
+        Host.Step();
+        Host.Axis("Interact", 0);
+        Host.Step(200);
+        Assert.Equal(new[] { 1f, 0f }, new[] { ambiance[0].volume, ambiance[1].volume });
     }
 
     [Fact]

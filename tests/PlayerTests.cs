@@ -35,8 +35,13 @@ public class PlayerTests : GameTest
     [Fact]
     public void WindAddsItsOffsetOnlyWithinTheClamp()
     {
-        Level(() => Place<WindScript>("Wind", Vector3.zero).windForce = 20);
-        var zone = Object.FindObjectOfType<WindScript>();
+        Level(() =>
+        {
+            Place<WindScript>("Wind", Vector3.zero).windForce = 20;
+            // A second zone, away from the player, leaves the first one's wind alone.
+            Place<WindScript>("Calm", new Vector3(0, 0, 50)).windForce = 5;
+        });
+        var zone = GameObject.Find("Wind").GetComponent<WindScript>();
         zone.GetComponent<BoxCollider>().size = new Vector3(100, 1, 100);
         zone.transform.rotation = Quaternion.LookRotation(Vector3.right);
         Host.Step(60);

@@ -57,6 +57,35 @@ public class WorldMapTests : GameTest
     }
 
     [Fact]
+    public void AMapWaitsForAFreeSpotAndIsDrawnAgainWhenReopened()
+    {
+        StartScene.Register();
+        for (int i = 2; i < 6; i++) Host.Scene("Level " + i, () => { });
+        Host.Start(0);
+        GameControl.control.world1Levels = new System.Collections.Generic.List<int> { 2, 3, 4 };
+        Host.Step();
+        Host.Click("Levels");
+        int Tiles() => Object.FindObjectsOfType<TriangleVisualiser>().Length;
+
+        // Every spot is hidden behind layer 13: the map waits with its first tile.
+        var wall = new GameObject("Wall") { layer = 13 };
+        wall.AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+        wall.transform.position = new Vector3(0, 5, 0);
+        Host.Click("World1");
+        Host.Step(20);
+        Assert.Equal(1, Tiles());
+        Object.Destroy(wall);
+        Host.Step(10);
+        Assert.Equal(2, Tiles());
+
+        // Reopened while a tile still turns, the map is drawn again in full.
+        Host.Click("BackToLevels");
+        Host.Click("World1");
+        Host.Step(400);
+        Assert.Equal(3, Tiles());
+    }
+
+    [Fact]
     public void CursorTrailFadesAndGoes()
     {
         var camera = new GameObject("Main Camera") { tag = "MainCamera" };

@@ -130,6 +130,9 @@ namespace UnityEngine
             Broadcast("LateUpdate");
             GUI.drawn.Clear();
             Broadcast("OnGUI");
+            // As Unity does, a pass that leaves layout groups open is reported.
+            if (GUILayout.groups != 0) Debug.Log("Error: invalid GUILayout state; verify that all layout Begin/End calls match");
+            GUILayout.groups = 0;
             GUI.click = null;
             EndInputFrame();
             foreach (var o in Engine.toDestroy.ToList()) Engine.DestroyNow(o);

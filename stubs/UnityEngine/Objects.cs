@@ -428,6 +428,8 @@ namespace UnityEngine
                 for (int i = 0; i < a.Length; i++) arr.SetValue(CopyValue(a.GetValue(i), map), i);
                 return arr;
             }
+            // Unity does not serialize a dictionary, so a clone gets a new empty one.
+            if (v is IDictionary) return Activator.CreateInstance(v.GetType());
             if (v is IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
             {
                 var copy = (IList)Activator.CreateInstance(v.GetType());

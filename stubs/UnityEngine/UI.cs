@@ -39,12 +39,14 @@ namespace UnityEngine
     {
         public static GUILayoutOption Width(float w) => new GUILayoutOption { value = w };
         public static GUILayoutOption Height(float h) => new GUILayoutOption { value = h };
-        public static void BeginArea(Rect r) { }
-        public static void EndArea() { }
-        public static void BeginVertical(params GUILayoutOption[] o) { }
-        public static void EndVertical() { }
-        public static void BeginHorizontal(params GUILayoutOption[] o) { }
-        public static void EndHorizontal() { }
+        // The layout groups open in this OnGUI pass.
+        internal static int groups;
+        public static void BeginArea(Rect r) => groups++;
+        public static void EndArea() => groups--;
+        public static void BeginVertical(params GUILayoutOption[] o) => groups++;
+        public static void EndVertical() => groups--;
+        public static void BeginHorizontal(params GUILayoutOption[] o) => groups++;
+        public static void EndHorizontal() => groups--;
         public static void Label(string text, params GUILayoutOption[] o) => GUI.drawn.Add(text);
         // A styled item is recorded with its text colour.
         public static void Label(string text, GUIStyle style, params GUILayoutOption[] o) => GUI.drawn.Add(text + " " + style.normal.textColor);
