@@ -139,9 +139,9 @@ public class AnimationColorGiver : MonoBehaviour
                 particles[i].remainingLifetime *= 0.5f;
                 this.countPartCristal++;
 
-                // Blend progress. 60 particles out of 120 gives a colour halfway between the old
-                // head colour and colGiven.
-                float percentageStolen = ((float)this.countPartCristal / this.numbPart);
+                // Blend progress, at most 1. 60 particles out of 120 gives a colour halfway between
+                // the old head colour and colGiven.
+                float percentageStolen = Mathf.Min((float)this.countPartCristal / this.numbPart, 1);
                 Color newAnimationColor = this.getColor(percentageStolen);
                 this.playerLightColorControl.setColorLights(newAnimationColor);
                 this.an.setHeadColor(newAnimationColor);

@@ -109,9 +109,8 @@ public class AnimationDragon : LightObject
             Vector3 goal = dispersion * Random.insideUnitSphere + transform.position;
             targetPosition = goal;
         }
-        // The rotation property returns a copy, so this call leaves the dragon's orientation as it
-        // was.
-        transform.rotation.SetLookRotation(targetPosition);
+        // Faces its heading.
+        transform.rotation = Quaternion.LookRotation(targetPosition - transform.position);
     }
     Color realColor;
 

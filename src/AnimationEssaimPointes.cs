@@ -106,8 +106,8 @@ public class AnimationEssaimPointes : MonoBehaviour
             timing -= timeForRandomPos;
             for (int i = 0; i < randomDirection.Length; i++)
             {
-                // The direction is zeroed just before the check, so the flip leaves it at zero.
-                randomDirection[i] = new Vector3(0f, 0f, 0f);
+                // A new direction, turned back when it would take the point beyond 1.2 units.
+                randomDirection[i] = Random.insideUnitSphere;
                 if ((transformList[i].position + randomDirection[i] - transform.position).magnitude > 1.2f)
                 {
                     randomDirection[i] = -randomDirection[i];

@@ -141,9 +141,9 @@ public class CameraDisplaceState : CameraState {
 
     private Vector3 calculatePosition()
     {
-        // Twice the smoothstep 3u² − 2u³, where u = timer/timeneeded. Lerp clamps to 0..1, so the
-        // end point is reached at u = 0.5. Example: u = 0.25 gives 0.3125.
-        return Vector3.Lerp(startpos, endpos, (((3 * timer*timer) / (timeneeded *timeneeded)) - ((2 * timer*timer*timer) / (timeneeded * timeneeded*timeneeded))) *2);
+        // The smoothstep 3u² − 2u³, where u = timer/timeneeded, so the end point is reached at u =
+        // 1. Example: u = 0.25 gives 0.15625.
+        return Vector3.Lerp(startpos, endpos, (((3 * timer*timer) / (timeneeded *timeneeded)) - ((2 * timer*timer*timer) / (timeneeded * timeneeded*timeneeded))));
         
 
     }

@@ -54,7 +54,7 @@ public class CheckpointScript : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        if (available && !GameObject.Find("PlayerGroup").GetComponent<Animator>().GetBool("dead"))
+        if (available && !GameObject.Find("PlayerGroup").GetComponent<Animator>().GetBool("dead") && FindObjectOfType<CheckpointManager>().currentCheckPointScript != this)
         {
             // GetComponentInParent returns null for colliders without a Light above them; the
             // resulting exception is caught and only logged.

@@ -49,10 +49,11 @@ public class Cinematique : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Skipping loads the level at once and ignores any async load already started.
+        // Skipping loads the level at once and, as EndReached does, lets a held async load finish.
         if (Input.GetAxis("Cancel") != 0 || Input.GetAxis("Start") != 0)
         {
             SceneManager.LoadScene(GameControl.control.tutoLevels[0]);
+            if (async != null) async.allowSceneActivation = true;
         }
         switch (currentState)
         {

@@ -38,7 +38,7 @@ public class CubeMelting : MonoBehaviour, LightInteraction {
         transform.localScale = localScale - new Vector3((localScale.x * (insolation[0] + insolation[1]) / lifeTime), 0, ((localScale.z * (insolation[2] + insolation[3]) / lifeTime)));
         // The centre moves away from the light by half the width lost, so the face away from the
         // light stays in place.
-        transform.position = localTransform -localScale.x * 0.5f * new Vector3((insolation[0] - insolation[1]) / lifeTime, 0, (insolation[2] - insolation[3]) / lifeTime);
+        transform.position = localTransform - 0.5f * new Vector3(localScale.x * (insolation[0] - insolation[1]) / lifeTime, 0, localScale.z * (insolation[2] - insolation[3]) / lifeTime);
     }
 
     void FixedUpdate() {

@@ -18,7 +18,7 @@ public class CursorManager : MonoBehaviour {
 		Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 		RaycastHit[] hits = Physics.RaycastAll (ray);
 
-		if (hits.Length > 0)
+		if (System.Array.Exists(hits, hit => hit.transform.GetComponent<TriangleVisualiser>()))
 		{
 			for (int i = 0; i < hits.Length; i++)
 			{
@@ -51,7 +51,7 @@ public class CursorManager : MonoBehaviour {
 		}
 		else 
 		{
-			// With nothing under the cursor the last highlighted tile returns to its stored state.
+			// With no tile under the cursor the last highlighted tile returns to its stored state.
 			if(lastTriangle)
 				lastTriangle.revertState ();
 

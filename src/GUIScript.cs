@@ -102,7 +102,7 @@ public class GUIScript : MonoBehaviour {
             GUILayout.Label("Level deaths : " + GameControl.control.currentLevel.deaths + temp);
 
             //Affichage debug fin de jeu
-            if (SceneManager.GetActiveScene().buildIndex >= SceneManager.sceneCountInBuildSettings)
+            if (SceneManager.GetActiveScene().buildIndex < 0 || SceneManager.GetActiveScene().buildIndex >= SceneManager.sceneCountInBuildSettings)
             {
                 GUILayout.Label("Current level is not part of the game.");
             }

@@ -40,10 +40,10 @@ public class LineCreator : MonoBehaviour
                 line.transform.localScale = new Vector3((pos2 - pos1).magnitude, 1, 1);
                 line.transform.rotation = Quaternion.FromToRotation(Vector3.right, listPos[i].position - pos1);
                 AnimationMaterialLineCube matLine = line.GetComponentInChildren<AnimationMaterialLineCube>();
-                // i never equals listPos.Length inside this loop, so this branch never runs.
-                if (i == listPos.Length)
+                // The last segment of the polyline ends the chain.
+                if (i == listPos.Length - 1)
                 {
-                    lastMatLine.isEnd = true;
+                    matLine.isEnd = true;
                 }
                 lastMatLine.nextLine = matLine;
                 lastMatLine = matLine;

@@ -18,6 +18,10 @@ public class MovingPlatformLightInteraction : LightObject
         {
             possibleInteract = true;
         }
+        else
+        {
+            possibleInteract = false;
+        }
     }
 
     protected override void Start()

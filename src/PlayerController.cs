@@ -82,9 +82,9 @@ public class PlayerController : MonoBehaviour, IPlayerMessageTarget
             if(deathTimer < timeDeadStay)
             {
                 rb.velocity = new Vector3(0, 0, 0);
-                // The glide speed is the distance to wantedPosition clamped to [speed, 10]. With
-                // speed 2: a distance of 25 gives 10, and a distance of 1 gives 2.
-                speedAdaptedToDistanceWhenDead = Mathf.Clamp(Vector3.Distance(rb.transform.position, wantedPosition), speed, 10);
+                // The glide speed is the distance to the current checkpoint clamped to [speed, 10].
+                // With speed 2: a distance of 25 gives 10, and a distance of 1 gives 2.
+                speedAdaptedToDistanceWhenDead = Mathf.Clamp(Vector3.Distance(rb.transform.position, checkPointManager.currentCheckpoint), speed, 10);
                 Debug.Log(speedAdaptedToDistanceWhenDead);
             }
             else

@@ -13,6 +13,8 @@ public class PlayerController_Plannified : PlayerController
     protected override void FixedUpdate()
     {
         base.FixedUpdate();
+        // The agent is off while the dead walker glides back.
+        if (!agent.enabled) return;
 
         // Waypoints in listPosToGo are visited in order; the walker stays at the last one. The
         // 0.5 s timer, reset on each advance, stops the index from moving on twice for the same

@@ -14,9 +14,8 @@ public class PositionnementLampe : MonoBehaviour
     {
         for (int i = 0; i < count; i++)
         {
-            // Mathf.Cos and Sin take radians, so t steps by 360*nombreDeTour/count radians per
-            // point.
-            float t = 360*i*nombreDeTour/count;
+            // Mathf.Cos and Sin take radians, so t steps by 2*pi*nombreDeTour/count per point.
+            float t = 2*Mathf.PI*i*nombreDeTour/count;
             Vector3 pos = transform.position + new Vector3(Mathf.Cos(t), Mathf.Sin(t) + Mathf.Sqrt((Mathf.Abs(Mathf.Cos(t)))));
             var obj = Instantiate(empty, pos, new Quaternion(), transform);
             obj.transform.localScale = 0.2f*transform.localScale;

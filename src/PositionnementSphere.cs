@@ -67,8 +67,8 @@ public class PositionnementSphere : MonoBehaviour
                 GameObject clone;
                 // on crée tous les cercles on controlera ensuite leur taille
                 float random = Random.value;
-                // About 5 percent of the pieces are fireflies.
-                if (random < 0.05f)
+                // probaLuciole of the pieces are fireflies.
+                if (random < probaLuciole)
                 {
                     clone = Instantiate(luciole, pos, new Quaternion(), cercleParent.transform);
                 }

@@ -27,9 +27,8 @@ public class RandomMove : MonoBehaviour {
         if (timer>timeToChangeRandom)
         {
             direction = Random.insideUnitSphere;
+            timer = 0;
             Vector3 dist = this.transform.position + direction * speed - sphere.gameObject.transform.position;
-            // The timer is reset only in this branch, so while the object stays inside 1.5 units a
-            // new direction is drawn on every fixed step.
             if (dist.magnitude >1.5f)
             {
                 // The pull-back vector is the world offset to the sphere plus a random offset and

@@ -149,7 +149,6 @@ namespace UnityEngine
             float s2 = (float)Math.Sqrt(1 + f.z - r.x - u.y) * 2;
             return new Quaternion((f.x + r.z) / s2, (f.y + u.z) / s2, s2 / 4, (r.y - u.x) / s2);
         }
-        public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
 
         public static Quaternion FromToRotation(Vector3 from, Vector3 to)
         {
