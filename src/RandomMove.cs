@@ -34,7 +34,6 @@ public class RandomMove : MonoBehaviour {
                 // The pull-back vector is the world offset to the sphere plus a random offset and
                 // is not normalized, so its length sets the speed of the return.
                 direction = direction - this.transform.position + sphere.gameObject.transform.position;
-                timer = 0;
             }
         }
     }

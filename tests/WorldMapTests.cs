@@ -15,13 +15,19 @@ public class WorldMapTests : GameTest
         Host.Mouse(new Vector3(Screen.width / 2, Screen.height / 2, 0));
     }
 
-    [Fact]
-    public void MapShowsLevelStatesAndAClickedTileLoadsItsLevel()
+    // The start scene, with levels 2 to 4 in world 1.
+    static void StartMenu()
     {
         StartScene.Register();
         for (int i = 2; i < 6; i++) Host.Scene("Level " + i, () => { });
         Host.Start(0);
         GameControl.control.world1Levels = new System.Collections.Generic.List<int> { 2, 3, 4 };
+    }
+
+    [Fact]
+    public void MapShowsLevelStatesAndAClickedTileLoadsItsLevel()
+    {
+        StartMenu();
         GameControl.control.levelsStats["2"].passed = true;
         Host.Step();
         Host.Click("Levels");
@@ -59,10 +65,7 @@ public class WorldMapTests : GameTest
     [Fact]
     public void AMapWaitsForAFreeSpotAndIsDrawnAgainWhenReopened()
     {
-        StartScene.Register();
-        for (int i = 2; i < 6; i++) Host.Scene("Level " + i, () => { });
-        Host.Start(0);
-        GameControl.control.world1Levels = new System.Collections.Generic.List<int> { 2, 3, 4 };
+        StartMenu();
         Host.Step();
         Host.Click("Levels");
         int Tiles() => Object.FindObjectsOfType<TriangleVisualiser>().Length;
