@@ -70,8 +70,8 @@ public class AnimationColorGiver : MonoBehaviour
         this.lightCristal.color = this.colGiven;
         this.rend.material.SetColor("_EmissionColor", this.intensityLight * this.colGiven);
         this.rend.material.SetColor("_MainColor", this.colGiven);
-        ParticleSystem.MainModule main1 = this.part1.main;
-        main1.startColor = this.colGiven;
+        ParticleSystem.MainModule main = this.part1.main;
+        main.startColor = this.colGiven;
     }
 
     private void OnCollisionEnter(Collision col)

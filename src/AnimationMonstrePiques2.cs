@@ -20,15 +20,15 @@ public class AnimationMonstrePiques2 : MonoBehaviour
 
     private void FixedUpdate()
     {
-        float isInCircle = -1;
+        float direction = -1;
         if (trs == null)
             return;
         for (int i = 1; i < trs.Length; i++)
         {
             // Child i turns at speed times 1.15 to the power i; the fifth turns about twice as
             // fast as the base.
-            trs[i].RotateAround(trs[i].position, Vector3.forward, Mathf.Pow(angularSpeedCroissance, i) * isInCircle * speed * Time.deltaTime);
-            isInCircle = isInCircle * -1;
+            trs[i].RotateAround(trs[i].position, Vector3.forward, Mathf.Pow(angularSpeedCroissance, i) * direction * speed * Time.deltaTime);
+            direction = direction * -1;
         }
     }
 }

@@ -32,13 +32,13 @@ public class AudioVisualizer : MonoBehaviour
         // numberOfSamples.
         cubeVisualiseArray = new GameObject[numberOfSamples];
 
-        for (int bla = 0; bla < maxCubeDisplayed; bla++)
+        for (int i = 0; i < maxCubeDisplayed; i++)
         {
             // Cubes form a line, each one offSet times this object's scale magnitude further than
             // the last.
-            GameObject cubeObj = Instantiate(cube, transform.position + transform.localScale.magnitude* bla * offSet, cube.transform.rotation, this.transform);
+            GameObject cubeObj = Instantiate(cube, transform.position + transform.localScale.magnitude* i * offSet, cube.transform.rotation, this.transform);
 
-            cubeVisualiseArray[bla] = cubeObj;
+            cubeVisualiseArray[i] = cubeObj;
         }
 
     }
@@ -59,10 +59,10 @@ public class AudioVisualizer : MonoBehaviour
             // GetSpectrumData requires a power-of-two array length between 64 and 8192.
             _audioSource.GetSpectrumData(_samples, 0, FFTWindow.Blackman);
 
-            for (int bla = 0; bla < maxCubeDisplayed; bla++)
+            for (int i = 0; i < maxCubeDisplayed; i++)
             {
 
-                float scale = _audioSource.volume * ampLowFreq(bla) * maxScale* _samples[bla]* globalScale.y;
+                float scale = _audioSource.volume * ampLowFreq(i) * maxScale* _samples[i]* globalScale.y;
 
                 if (scale> maxAmp)
                 {
@@ -71,7 +71,7 @@ public class AudioVisualizer : MonoBehaviour
 
                 // Stretches along Z only. Adding globalScale keeps a silent bin at its base
                 // size.
-                cubeVisualiseArray[bla].transform.localScale = Vector3.forward * scale + globalScale;
+                cubeVisualiseArray[i].transform.localScale = Vector3.forward * scale + globalScale;
 
             }
 

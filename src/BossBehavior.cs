@@ -23,7 +23,7 @@ public class BossBehavior : MonoBehaviour
     private bool laserPresent = false;
     private bool prepareLaserPresent = false;
     private float angle;
-    private GameObject clone3; // ne pas supprimer
+    private GameObject laser; // ne pas supprimer
     private GameObject prepareLaser;
     public GameObject prepareLaserPrefab;
 
@@ -104,7 +104,7 @@ public class BossBehavior : MonoBehaviour
                 if (Time.time > nextActionTime3)
                 {
                     // The laser spawns at the origin with the same yaw as the warning beam.
-                    clone3 = Instantiate(attack, new Vector3(0, 0f, 0), Quaternion.Euler(0, angle * 180 / 3.14f, 0));
+                    laser = Instantiate(attack, new Vector3(0, 0f, 0), Quaternion.Euler(0, angle * 180 / 3.14f, 0));
                     laserPresent = true;
                     Destroy(prepareLaser);
                     prepareLaserPresent = false;
@@ -117,7 +117,7 @@ public class BossBehavior : MonoBehaviour
                 if (Time.time - nextActionTime3 >= 2.0f)
                 {
                     nextActionTime3 += period3;
-                    Destroy(clone3);
+                    Destroy(laser);
                     laserPresent = false;
                 }
             }

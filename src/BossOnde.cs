@@ -11,7 +11,7 @@ public class BossOnde : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        for (int bla = 0; bla < numberSphere; bla++)
+        for (int i = 0; i < numberSphere; i++)
         {
 
             GameObject sphere = Instantiate(lightSphere, transform.position,lightSphere.transform.rotation, transform.parent);

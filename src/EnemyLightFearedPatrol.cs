@@ -46,12 +46,11 @@ public class EnemyLightFearedPatrol : Enemy, LightInteraction {
 
     protected override void Update() {
         if (inPatrol) {
-            float d = 1;
-            Vector3 d2 = positionsList[pos];
-            agent.destination = d2;
+            Vector3 waypoint = positionsList[pos];
+            agent.destination = waypoint;
             // This compares squared distance with 1, so within 1 unit the agent moves on to the
             // next waypoint, wrapping after the last.
-            if ((transform.position - d2).sqrMagnitude < d) {
+            if ((transform.position - waypoint).sqrMagnitude < 1) {
                 pos = (pos + 1) % maxPos;
             }
 

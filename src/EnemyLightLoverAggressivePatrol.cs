@@ -41,12 +41,11 @@ public class EnemyLightLoverAggressivePatrol : Enemy, LightInteraction {
 
     protected override void Update() {
         if (inPatrol) {
-            float d = 1;
-            Vector3 d2 = positionsList[pos];
-            agent.destination = d2;
+            Vector3 waypoint = positionsList[pos];
+            agent.destination = waypoint;
             // Within 1 unit (squared distance below 1) the agent moves to the next waypoint,
             // wrapping after the last.
-            if ((transform.position - d2).sqrMagnitude < d) {
+            if ((transform.position - waypoint).sqrMagnitude < 1) {
                 pos = (pos + 1) % maxPos;
             }
         }

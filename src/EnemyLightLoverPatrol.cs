@@ -44,10 +44,9 @@ public class EnemyLightLoverPatrol : Enemy, LightInteraction {
 
     protected override void Update() {
         if (inPatrol) {
-            float d = 1;
-            Vector3 d2 = positionsList[pos];
-            agent.destination = d2;
-            if ((transform.position - d2).sqrMagnitude < d) {
+            Vector3 waypoint = positionsList[pos];
+            agent.destination = waypoint;
+            if ((transform.position - waypoint).sqrMagnitude < 1) {
                 pos = (pos + 1) % maxPos;
             }
 

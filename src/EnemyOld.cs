@@ -21,12 +21,11 @@ public class EnemyOld : MonoBehaviour {
         }
     }
     void Update() {
-        float d = 1;
-        Vector3 d2 = positionsList[pos];
-        agent.destination = d2;
+        Vector3 waypoint = positionsList[pos];
+        agent.destination = waypoint;
         // Within 1 unit (squared distance below 1) the agent moves to the next waypoint, wrapping
         // to the first after the last.
-        if ((transform.position - d2).sqrMagnitude < d) {
+        if ((transform.position - waypoint).sqrMagnitude < 1) {
             pos = (pos + 1) % maxPos;
         }
     }

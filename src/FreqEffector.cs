@@ -117,16 +117,16 @@ public class FreqEffector : MonoBehaviour
     void FixedUpdate()
     {
 
-        for (int bla = 0; bla< effectState.Length; bla++)
+        for (int i = 0; i< effectState.Length; i++)
         {
-            actualSpeed[bla] = goalSpeed[bla];
+            actualSpeed[i] = goalSpeed[i];
 
             // The parameter integrates speed, so at speed 0 it holds its value rather than
             // resetting. Speed 1 for 0.5 s adds 0.5.
-            timer[bla] += actualSpeed[bla] * Time.deltaTime;
+            timer[i] += actualSpeed[i] * Time.deltaTime;
 
             // Accessing material gives this renderer its own material instance on first use.
-            _rend.material.SetFloat(vectFreqName[bla], timer[bla]);
+            _rend.material.SetFloat(vectFreqName[i], timer[i]);
 
        
         }

@@ -118,21 +118,21 @@ public class FreqEffector2 : MonoBehaviour
     void FixedUpdate()
     {
 
-        for (int bla = 0; bla< effectState.Length; bla++)
+        for (int i = 0; i< effectState.Length; i++)
         {
-            actualSpeed[bla] = goalSpeed[bla];
+            actualSpeed[i] = goalSpeed[i];
 
-            timer[bla] += actualSpeed[bla] * Time.deltaTime;
+            timer[i] += actualSpeed[i] * Time.deltaTime;
 
-            if (effectState[bla])
+            if (effectState[i])
             {
                 // Accessing material gives this renderer its own material instance on first use.
-                _rend.material.SetFloat(vectFreqName[bla], 1);
+                _rend.material.SetFloat(vectFreqName[i], 1);
 
             }
             else
             {
-                _rend.material.SetFloat(vectFreqName[bla], 0);
+                _rend.material.SetFloat(vectFreqName[i], 0);
 
             }
 

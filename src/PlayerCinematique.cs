@@ -15,7 +15,7 @@ public class PlayerCinematique : MonoBehaviour
     public float timeToStop;
     public float timeToChangeScene;
     private float timer = 0;
-    private bool pof = true;
+    private bool explosionPending = true;
 
     // Start is called before the first frame update
     void Start()
@@ -51,11 +51,11 @@ public class PlayerCinematique : MonoBehaviour
             changer.ChangeColor();
         }
 
-        // pof makes the explode flags turn on only once, so the timeToStop block can switch them
-        // off for good.
-        if (timer > timeToShake & pof)
+        // explosionPending makes the explode flags turn on only once, so the timeToStop block can
+        // switch them off for good.
+        if (timer > timeToShake & explosionPending)
         {
-            pof = false;
+            explosionPending = false;
             cone1.GetComponent<CinematiqueExplosionVrai>().explode = true;
             cone2.GetComponent<CinematiqueExplosionVrai>().explode = true;
             cone3.GetComponent<CinematiqueExplosionVrai>().explode = true;

@@ -168,25 +168,19 @@ public class PositionnementSphere : MonoBehaviour
     /// </summary>
     void tourGD(int numAnneaux)
     {
-        var operator1 = -1;
         GameObject anneauxLeft = cerclesParentRight[numAnneaux];
-        operator1 = operator1 * (-1);
-        Transform[] allChildren = anneauxLeft.GetComponentsInChildren<Transform>();
-        int count = allChildren.Length;
-        Vector3 position = anneauxLeft.transform.position;
         anneauxLeft.transform.rotation = anneauxLeft.transform.rotation * Quaternion.Euler(0,0, Time.deltaTime*speedRotation);
     }
     
     void tourHB(int numAnneaux)
     {
-        var operator1 = -1;
         GameObject anneauxRight = cerclesParent[numAnneaux];
         
         Transform[] allChildren = anneauxRight.GetComponentsInChildren<Transform>();
         Vector3 position = anneauxRight.transform.position;
         // The axis is normal to the plane through two children of the ring, so the ring turns
         // within its own plane.
-        anneauxRight.transform.RotateAround(anneauxRight.transform.position, operator1*Vector3.Cross(allChildren[1].position-position,allChildren[1+count/2].position-position),speedRotation*Time.deltaTime);
+        anneauxRight.transform.RotateAround(anneauxRight.transform.position, -Vector3.Cross(allChildren[1].position-position,allChildren[1+count/2].position-position),speedRotation*Time.deltaTime);
     }
 
     /// <summary>
