@@ -37,10 +37,9 @@ public class AnimationCubeMoveCascade : MonoBehaviour
     // Update is called once per frame
     void FixedUpdate()
     {
-        Vector3 test = targetPosition - this.transform.position;
         // Each physics step moves the cube by vit × deltaTime. That step must stay below
         // distanceDetection for the cube to settle inside this radius.
-        if (test.magnitude < this.distanceDetection)
+        if ((targetPosition - this.transform.position).magnitude < this.distanceDetection)
         {
             try
             {

@@ -112,9 +112,7 @@ public class AnimationDestructuration : LightObject
             {
                 for (int j = -subDivision / 2; j < subDivision / 2 + subDivision % 2; j++)
                 {
-                    Vector3 initPosCube = transform.position;
                     Vector3 offPosCube = new Vector3(sizeCube.x * h, sizeCube.y * i, sizeCube.z * j);
-                    initPosCube += offPosCube;
                     GameObject newCube = Instantiate(cube, offPosCube + transform.position, new Quaternion());
 
                     cubeMovingArray[count] = newCube.GetComponent<CubeMoving>();

@@ -39,7 +39,7 @@ public class AnimationFirstBorn : MonoBehaviour
 
         if (distanceDetectionGoal > (transform.position - goal).magnitude) 
         {
-            goal = playerTransform.position + altitude * Vector3.up + randomAmplitudeV3 * Random.insideUnitSphere; ;
+            goal = playerTransform.position + altitude * Vector3.up + randomAmplitudeV3 * Random.insideUnitSphere;
             timer = 0;
             initialPos = transform.position;
 

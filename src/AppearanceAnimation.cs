@@ -26,10 +26,8 @@ public class AppearanceAnimation : LightObject
         // for moving onto default value
         foreach (Renderer rend in allRenderer)
         {
-            var temp = rend.material.GetFloat("Vector1_50FB30C2");
-            temp = 0;
             // Forces every material to start fully hidden.
-            rend.material.SetFloat("Vector1_50FB30C2", temp);
+            rend.material.SetFloat("Vector1_50FB30C2", 0);
         }
     }
 

@@ -27,9 +27,7 @@ public class AppearanceAnimationDirectionnal : LightObject
         // for moving onto default value
         foreach (Renderer rend in allRenderer)
         {
-            var temp = rend.material.GetFloat("Vector1_50FB30C2");
-            temp = 0;
-            rend.material.SetFloat("Vector1_50FB30C2", temp);
+            rend.material.SetFloat("Vector1_50FB30C2", 0);
         }
     }
 

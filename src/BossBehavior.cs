@@ -53,7 +53,7 @@ public class BossBehavior : MonoBehaviour
                 // only fall in a ring between radius 25 and 68 and are skipped anywhere else.
                 if ( dist > 25 && dist < 68)
                 {
-                    GameObject clone2 = Instantiate(cailloux, positionCailloux, transform.rotation);
+                    Instantiate(cailloux, positionCailloux, transform.rotation);
                 }
             }
         }

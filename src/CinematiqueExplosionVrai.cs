@@ -21,7 +21,7 @@ public class CinematiqueExplosionVrai : MonoBehaviour
         if (explode)
         {
 
-            GameObject test7 = Instantiate(explosionCube, transform.position, Quaternion.identity);
+            Instantiate(explosionCube, transform.position, Quaternion.identity);
             // Covers 0.5% of the remaining gap each frame, so it slows down as it gets close and
             // the pace depends on frame rate.
             transform.position += 0.005f * (goToPosition.transform.position - transform.position);

@@ -14,7 +14,7 @@ public class CreateFallingRocks : MonoBehaviour
     // Create a rock above the player when Fire2 is pressed
     if (Input.GetButtonDown("Fire2"))
         {
-            GameObject clone2 = Instantiate(cailloux, Joueur.transform.position + new Vector3(0, 30, 0) + new Vector3(Random.Range(-5f, 5f), 0, Random.Range(-5f,5f)), transform.rotation);
+            Instantiate(cailloux, Joueur.transform.position + new Vector3(0, 30, 0) + new Vector3(Random.Range(-5f, 5f), 0, Random.Range(-5f,5f)), transform.rotation);
         }
     }
 }

@@ -24,12 +24,11 @@ public class MenuAnimationController : MonoBehaviour {
 		// Called on fixed steps, so the turn speed is per physics step rather than per frame.
 		if(!animationEnded & animationRunning)
         {
-            Vector3 v = transform.rotation.eulerAngles;
             compteur += speedAnimation;
 
             // The angle is rebuilt from baseRotation each step, which avoids drift from reading
             // eulerAngles back.
-            v = baseRotation + compteur*new Vector3(0, 0, 1);
+            Vector3 v = baseRotation + compteur*new Vector3(0, 0, 1);
             transform.rotation = Quaternion.Euler(v);
             // Stops after half a turn; with speed 1 that takes 180 fixed steps, and it may pass
             // 180 when the speed does not divide it.

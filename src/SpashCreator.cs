@@ -33,7 +33,7 @@ public class SpashCreator : MonoBehaviour
             randomVectorList.Add(directionArray[2 + random2]);
             for (int j = 0; j < randomLength; j++)
             {
-                GameObject objChild = Instantiate(empty, start, Quaternion.identity, obj.transform);
+                Instantiate(empty, start, Quaternion.identity, obj.transform);
                 start = start + randomVectorList[Random.Range(0, 2)];
             }
         }
