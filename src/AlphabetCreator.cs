@@ -15,12 +15,12 @@ public class AlphabetCreator : MonoBehaviour
         {
             // The text must hold lowercase letters covered by alphabet: 'a' (97) gives index 0 and
             // 'c' gives 2.
-            int num = (int) letter - 97;
+            int num = letter - 97;
             // maintenant tu veux avoir les images de l'alphabet qui correspondent
             compteur++;
             // compteur is incremented first, so the first letter sits one spacing from the origin
             // (0.3 along direction).
-            Instantiate(alphabet[num], transform.position + (float) compteur*direction*espacement, Quaternion.identity, transform);
+            Instantiate(alphabet[num], transform.position + compteur*direction*espacement, Quaternion.identity, transform);
         }
     }
 

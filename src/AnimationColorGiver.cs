@@ -141,7 +141,7 @@ public class AnimationColorGiver : MonoBehaviour
 
                 // Blend progress, at most 1. 60 particles out of 120 gives a colour halfway between
                 // the old head colour and colGiven.
-                float percentageStolen = Mathf.Min((float)this.countPartCristal / this.numbPart, 1);
+                float percentageStolen = Mathf.Min(this.countPartCristal / this.numbPart, 1);
                 Color newAnimationColor = this.getColor(percentageStolen);
                 this.playerLightColorControl.setColorLights(newAnimationColor);
                 this.an.setHeadColor(newAnimationColor);

@@ -89,7 +89,7 @@ public class BossBehavior : MonoBehaviour
                 }
                 else
                 {
-                    angle = Mathf.Atan(joueur.transform.position.x / joueur.transform.position.z) + 3.1415926535f;
+                    angle = Mathf.Atan(joueur.transform.position.x / joueur.transform.position.z) + Mathf.PI;
                 }
 
                 // création du laser de prépraration

@@ -90,7 +90,7 @@ public class CubeMoving : MonoBehaviour
         {
             // Oscillates around the spawn point with an amplitude of up to 0.2·|direction|, scaled
             // by a per-cube random factor.
-            this.transform.position = initialPos + direction * randomu * 0.2f * Mathf.Sin((timing+randomu) * 3.1415927f * periodFloat);
+            this.transform.position = initialPos + direction * randomu * 0.2f * Mathf.Sin((timing+randomu) * Mathf.PI * periodFloat);
         }
         if (dying)
         {

@@ -63,15 +63,15 @@ public class GUIScript : MonoBehaviour {
 
             //Affichage du symbole supérieur
             styleGUI.normal.textColor = nextPlayerColor;
-            GUILayout.Label(("▲").ToString(), styleGUI);
+            GUILayout.Label("▲", styleGUI);
 
             //Affichage du symbole actuel
             styleGUI.normal.textColor = actualPlayerColor;
-            GUILayout.Label(("▪").ToString(), styleGUI);
+            GUILayout.Label("▪", styleGUI);
 
             //Affichage du symbole inférieur
             styleGUI.normal.textColor = previousPlayerColor;
-            GUILayout.Label(("▼").ToString(), styleGUI);
+            GUILayout.Label("▼", styleGUI);
 
             GUILayout.EndVertical();
             GUILayout.EndArea();

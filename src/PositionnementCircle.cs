@@ -13,7 +13,7 @@ public class PositionnementCircle : MonoBehaviour
         {
             // Places count points evenly on a circle; with count 4 they sit at 0, 90, 180 and 270
             // degrees.
-            Vector3 pos = transform.position + new Vector3(radius*Mathf.Cos(2* Mathf.PI * ((float) i/ (float) count)), 0, radius*Mathf.Sin(2 * Mathf.PI * ((float) i / (float) count)));
+            Vector3 pos = transform.position + new Vector3(radius*Mathf.Cos(2* Mathf.PI * ((float) i / count)), 0, radius*Mathf.Sin(2 * Mathf.PI * ((float) i / count)));
             Instantiate(empty, pos, new Quaternion(), transform);
         }
     }

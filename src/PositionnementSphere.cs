@@ -41,7 +41,7 @@ public class PositionnementSphere : MonoBehaviour
         for (int j = -count/2; j < count/2; j++)
         {
             // The right-ring pivots lie along Z, radius*j/(2*count) from the centre.
-            GameObject child = Instantiate(empty, gameObject.transform.position + radius*((float) j/(float) count/2f)*new Vector3(0,0,1), new Quaternion(), transform);
+            GameObject child = Instantiate(empty, gameObject.transform.position + radius*((float) j / count/2f)*new Vector3(0,0,1), new Quaternion(), transform);
             cerclesParentRight.Add(child);
             GameObject cercleParent;
             // on crée le cercle parent et on le sépare dès qu'on passe pour aavoir un parent en chaque axe de rotation différent

@@ -14,7 +14,7 @@ public class PositionnementSpirale : MonoBehaviour
         Zdelta = taille/count;
         for (int i = 0; i < count; i++)
         {
-            Vector3 pos = transform.position + new Vector3(radius*Mathf.Cos(2* Mathf.PI *((float) i/ (float) count) * numberTour), i*Zdelta, radius*Mathf.Sin(2*Mathf.PI * ((float) i / (float) count)*numberTour));
+            Vector3 pos = transform.position + new Vector3(radius*Mathf.Cos(2* Mathf.PI *((float) i / count) * numberTour), i*Zdelta, radius*Mathf.Sin(2*Mathf.PI * ((float) i / count)*numberTour));
             Instantiate(empty, pos, new Quaternion(), transform);
         }
     }
