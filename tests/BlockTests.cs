@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
 
-// J14: blocks the light reveals, hides, colours, breaks up or melts.
+// Blocks the light reveals, hides, colours, breaks up or melts.
 public class BlockTests : GameTest
 {
     const string Shown = "Vector1_50FB30C2";

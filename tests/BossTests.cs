@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J21: the boss fight.
+// The boss fight.
 public class BossTests : GameTest
 {
     BossBehavior boss;

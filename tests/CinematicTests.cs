@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using UnityEngine.Video;
 using Xunit;
 
-// J7: the intro video and the scripted cutscene.
+// The intro video and the scripted cutscene.
 public class CinematicTests : GameTest
 {
     static Cinematique VideoScene()

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.PostProcessing;
 using Xunit;
 
-// J25 to J29: procedural decor, decorative animations, the rope, the screenshot, the material cache.
+// Procedural decor, decorative animations, the rope, the screenshot, the material cache.
 public class DecorTests : GameTest
 {
     static GameObject Prefab(string name, params System.Type[] components)

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J15: the key door.
+// The key door.
 public class DoorTests : GameTest
 {
     static PorteCles Door()

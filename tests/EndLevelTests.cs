@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// J6: the end of a level and the end-of-level scene.
+// The end of a level and the end-of-level scene.
 public class EndLevelTests : GameTest
 {
     static void Register(int levels)

@@ -4,7 +4,7 @@ using UnityEngine.AI;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J16 to J19: light-driven enemies, the cone sentinel, the older enemies and the laser sentinel.
+// Light-driven enemies, the cone sentinel, the older enemies and the laser sentinel.
 public class EnemyTests : GameTest
 {
     static T Enemy<T>(Vector3 at, params Vector3[] points) where T : Component

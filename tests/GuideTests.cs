@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J22 to J24: the camera, the firefly guide and its hints, the music visualiser.
+// The camera, the firefly guide and its hints, the music visualiser.
 public class GuideTests : GameTest
 {
     static readonly Vector3 Offset = new Vector3(-10, 15, 6);

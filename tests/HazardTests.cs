@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J20: stalactites, rain, falling blocks and rocks.
+// Stalactites, rain, falling blocks and rocks.
 public class HazardTests : GameTest
 {
     static StalactiteScript Stalactite(Vector3 at)

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J12: interactions with spots, fireflies and the laser tutorial.
+// Interactions with spots, fireflies and the laser tutorial.
 public class InteractionTests : GameTest
 {
     static GameObject Hint()

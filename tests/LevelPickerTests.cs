@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// J4: the IMGUI level picker, scene buttons and level buttons.
+// The IMGUI level picker, scene buttons and level buttons.
 public class LevelPickerTests : GameTest
 {
     [Fact]

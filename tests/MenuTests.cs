@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// J2: the main menu, as the start scene holds it.
+// The main menu, as the start scene holds it.
 public class MenuTests : GameTest
 {
     static Color ButtonColor(string name) => GameObject.Find(name).GetComponent<Image>().color;

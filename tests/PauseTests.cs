@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J5: the pause menu and the HUD in a level scene.
+// The pause menu and the HUD in a level scene.
 public class PauseTests : GameTest
 {
     static void Level(int index, bool hud)

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
 
-// J13: moving platforms.
+// Moving platforms.
 public class PlatformTests : GameTest
 {
     static readonly Vector3 A = Vector3.zero, B = new Vector3(10, 0, 0);

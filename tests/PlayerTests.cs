@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J8 to J11: the player's movement, death and rebirth, light cone and colours.
+// The player's movement, death and rebirth, light cone and colours.
 public class PlayerTests : GameTest
 {
     Rigidbody Body => player.GetComponent<Rigidbody>();

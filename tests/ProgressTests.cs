@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J1: progress and settings.
+// Progress and settings.
 public class ProgressTests : GameTest
 {
     static void Levels(int count)

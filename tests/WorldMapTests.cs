@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J3: the world map of the start scene.
+// The world map of the start scene.
 public class WorldMapTests : GameTest
 {
     static Color Tint(TriangleVisualiser tile) => tile.GetComponent<Renderer>().material.GetColor("_Color");
