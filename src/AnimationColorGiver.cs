@@ -8,7 +8,7 @@ public class AnimationColorGiver : MonoBehaviour
 
 
     private ParticleSystem currentPart;
-    private Vector3 goalTransform;
+    private Vector3 goalPosition;
 
     public PositionnementSphere pS;
 
@@ -80,7 +80,7 @@ public class AnimationColorGiver : MonoBehaviour
         // Only an object named exactly "PlayerGroup" starts the transfer.
         if(col.gameObject.name == "PlayerGroup")
         {
-            this.goalTransform = col.gameObject.GetComponentInChildren<AnimationPlayer>().head.position - 0*Vector3.up;
+            this.goalPosition = col.gameObject.GetComponentInChildren<AnimationPlayer>().head.position - 0*Vector3.up;
             this.part1.Play();
             this.activated = true;
             // The player cannot move and cannot change lights until the transfer finishes below.
@@ -116,10 +116,10 @@ public class AnimationColorGiver : MonoBehaviour
         }
         // Runs even when inactive. With timerGlow at 0, the crystal keeps its base size and full
         // emission.
-        this.goalTransform = this.an.head.position;
+        this.goalPosition = this.an.head.position;
         this.currentPart = GetComponentInChildren<ParticleSystem>();
         int aliveParticles = this.currentPart.GetParticles(particles);
-        this.transform.LookAt(goalTransform);
+        this.transform.LookAt(goalPosition);
         ParticleSystem.EmissionModule em = this.currentPart.emission;
         em.rateOverTime = this.partAmount * ((this.timeToGetCristal - this.timerGlow)/this.timeToGetCristal) * Mathf.Abs(Mathf.Cos(Mathf.PI * (this.timerGlow) / this.periodGlow));
 
@@ -131,10 +131,10 @@ public class AnimationColorGiver : MonoBehaviour
         for (int i = 0; i < aliveParticles; i++)
         {
             // Steers every particle toward the head at 2 units per second.
-            particles[i].velocity = (2) * (goalTransform - particles[i].position).normalized;
+            particles[i].velocity = (2) * (goalPosition - particles[i].position).normalized;
             // A particle within 0.2 of the head counts on every frame it stays there, and its
             // lifetime halves each time.
-            if ((particles[i].position-goalTransform).magnitude < 0.2f)
+            if ((particles[i].position-goalPosition).magnitude < 0.2f)
             {
                 particles[i].remainingLifetime *= 0.5f;
                 this.countPartCristal++;
