@@ -14,13 +14,6 @@ public class DecorTests : GameTest
         return Host.Prefab(go);
     }
 
-    static T Make<T>(string name, Vector3 at) where T : Component
-    {
-        var go = new GameObject(name);
-        go.transform.position = at;
-        return go.AddComponent<T>();
-    }
-
     static Transform[] Children(Component c) => Enumerable.Range(0, c.transform.childCount).Select(c.transform.GetChild).ToArray();
 
     [Fact]

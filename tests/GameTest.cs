@@ -35,9 +35,10 @@ public abstract class GameTest : IDisposable
         player = UnityEngine.Object.FindObjectOfType<PlayerController>();
     }
 
-    protected static T Make<T>(string name, Transform parent = null) where T : Component
+    protected static T Make<T>(string name, Vector3 at = default, Transform parent = null) where T : Component
     {
         var go = new GameObject(name);
+        go.transform.position = at;
         if (parent) go.transform.SetParent(parent);
         return go.AddComponent<T>();
     }

@@ -96,7 +96,7 @@ public class MenuTests : GameTest
         font.fontMode = true;
         font.FontIdle = new Font();
         font.FontHint = new Font();
-        var label = Make<Text>("Label", hover.transform);
+        var label = Make<Text>("Label", parent: hover.transform);
 
         var selector = Make<InputMenuSelector>("Selector");
         selector.eventSystem = Make<EventSystem>("EventSystem");

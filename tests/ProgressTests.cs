@@ -5,15 +5,10 @@ using Xunit;
 // Progress and settings.
 public class ProgressTests : GameTest
 {
-    static void Levels(int count)
-    {
-        for (int i = 0; i < count; i++) Host.Scene("Level " + i, () => Make<GameControl>("GameControl"));
-    }
-
     [Fact]
     public void SavedStatsComeBackInANewGame()
     {
-        Levels(3);
+        Scenes.Levels(3);
         Host.Start(1);
         Host.Step(50);
         GameControl control = GameControl.control;
@@ -27,7 +22,7 @@ public class ProgressTests : GameTest
 
         Host.Reset();
         Host.DataPath(dataPath);
-        Levels(3);
+        Scenes.Levels(3);
         Host.Start(0);
         LevelData level = GameControl.control.levelsStats["1"];
         Assert.True(level.passed);
@@ -39,7 +34,7 @@ public class ProgressTests : GameTest
     [Fact]
     public void PersistLevelKeepsTheBestTimeAndDeaths()
     {
-        Levels(2);
+        Scenes.Levels(2);
         Host.Start(0);
         GameControl control = GameControl.control;
         control.currentLevel.passed = true;
@@ -61,7 +56,7 @@ public class ProgressTests : GameTest
     {
         Directory.CreateDirectory(dataPath);
         File.WriteAllText(SavePath, save);
-        Levels(2);
+        Scenes.Levels(2);
         Host.Start(0);
         Assert.True(GameControl.control.hd);
         Assert.Equal(2, GameControl.control.levelsStats.Count);
@@ -70,7 +65,7 @@ public class ProgressTests : GameTest
     [Fact]
     public void WorldAndLevelLookups()
     {
-        Levels(6);
+        Scenes.Levels(6);
         Host.Start(0);
         GameControl control = GameControl.control;
         control.tutoLevels = new System.Collections.Generic.List<int> { 0, 1 };
